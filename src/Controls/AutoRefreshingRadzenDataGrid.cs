@@ -1,0 +1,15 @@
+using Havit.Blazor.Components.Web.Bootstrap;
+using Microsoft.AspNetCore.Components;
+using Radzen.Blazor;
+
+namespace FENRADEX.MainWebsite.Web.Client.Controls
+{
+    public class AutoRefreshingRadzenDataGrid<T> : RadzenDataGrid<T>
+    {
+        protected override Task OnParametersSetAsync()
+        {
+            Reload();
+            return base.OnParametersSetAsync();
+        }
+    }
+}

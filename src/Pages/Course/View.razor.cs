@@ -1,0 +1,31 @@
+using FENRADEX.MainWebsite.Web.Client.Controls;
+using FENRADEX.MainWebsite.Web.Client.Services;
+using Microsoft.AspNetCore.Components;
+
+namespace FENRADEX.MainWebsite.Web.Client.Pages.Course;
+
+public partial class View : EditablePageBase<Rhodius.Domain.Course>
+{
+
+	bool firstSet;
+
+	protected override async Task OnInitializedAsync() {
+		await this.DefaultUrlViewState();
+	}
+
+	string getCardTitle()
+	{
+		return $"{aqo?.Name ?? ""}";
+	}
+
+
+
+	protected override async Task loadItem()
+	{
+		IsLoading = true;
+		Rhodius.Domain.Course? d = await Api.Course.Get(Id);
+		aqo = d;
+		IsLoading = false;
+		StateHasChanged();
+	}
+}
