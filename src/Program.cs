@@ -1,5 +1,4 @@
-using BootstrapBlazor.Components;
-
+using Blazored.LocalStorage;
 using GoLive.Blazor.Controls;
 
 using FENRADEX.MainWebsite.Web.Client.Json.Appsettings;
@@ -76,9 +75,24 @@ public partial class Program
         // missing or non-numeric value keeps the logger's default level.
         if (logLevel != null && int.TryParse(logLevel, out int logLevelInt))
         {
-            logger.MinimumLoggingLevel = (LogLevel)logLevelInt;
+            logger.MinimumLoggingLevel = (Microsoft.Extensions.Logging.LogLevel)logLevelInt;
         }
 
         builder.Services.AddSingleton(logger);
+    }
+
+    private static void ConfigureServices(IServiceCollection services)
+    {
+        services.AddBootstrapBlazor();
+        services.AddBlazoredLocalStorage();
+        services.AddAuthorizationCore();
+        services.AddSingleton<GoLive.Blazor.Controls.Alerting.AlertService>();
+        services.AddSingleton<GoLive.Blazor.Controls.Breadcrumb.BreadcrumbService>();
+        services.AddSingleton<Services.ClipboardService>();
+        // One instance serves both, so Login's state change reaches the cascading authentication state.
+        services.AddScoped<JWTAuthenticationProvider>();
+        services.AddScoped<MixedAuthenticationProvider>();
+        services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<MixedAuthenticationProvider>());
+        services.AddScoped<ILoginService>(sp => sp.GetRequiredService<MixedAuthenticationProvider>());
     }
 }

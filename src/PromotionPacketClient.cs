@@ -7,7 +7,7 @@ using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Components;
-using FENRADEX.Dratalix.Domain;
+using FENRADEX.Rhodius.Domain;
 using GoLive.Blazor.Controls;
 
 namespace FENRADEX.MainWebsite.Web.Client
@@ -28,11 +28,11 @@ namespace FENRADEX.MainWebsite.Web.Client
       _client = client;
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.PromotionPacket> Get(
+    public async Task<FENRADEX.Rhodius.Domain.PromotionPacket> Get(
       string Id,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.PromotionPacket> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.PromotionPacket> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.GetAsync($"/api/PromotionPacket/Get/{Id}{queryString}", _token);
@@ -40,9 +40,9 @@ namespace FENRADEX.MainWebsite.Web.Client
       // The supplied JsonTypeInfo takes the place of reflection, so it must describe
       // PromotionPacket or reading fails.
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_typeInfo, _token));
     }
     
     public async Task Delete(
@@ -64,13 +64,13 @@ namespace FENRADEX.MainWebsite.Web.Client
     /// Defaults give page 1 with 20 items, and the query becomes "?Page=1&amp;PageSize=20" after
     /// any parameters already in queryString.
     /// </summary>
-    public async Task<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.PromotionPacket>> GetPaged(
+    public async Task<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.PromotionPacket>> GetPaged(
       int Page = 1,
       string Filter = null,
       int PageSize = 20,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.PromotionPacket>> _typeInfo = null
+      JsonTypeInfo<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.PromotionPacket>> _typeInfo = null
       )
     {
 
@@ -90,20 +90,20 @@ namespace FENRADEX.MainWebsite.Web.Client
       using HttpResponseMessage result = await _client.GetAsync($"/api/PromotionPacket/GetPaged{queryString}", _token);
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.PromotionPacket>>(_token));
+        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.PromotionPacket>>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.PromotionPacket>>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.PromotionPacket>>(_typeInfo, _token));
     }
     
     /// <summary>
     /// The status is not checked before the body is read as a PromotionPacket, so an error reply
     /// reaches the deserializer.
     /// </summary>
-    public async Task<FENRADEX.Dratalix.Domain.PromotionPacket> Update(
-      FENRADEX.Dratalix.Domain.PromotionPacket input,
+    public async Task<FENRADEX.Rhodius.Domain.PromotionPacket> Update(
+      FENRADEX.Rhodius.Domain.PromotionPacket input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.PromotionPacket> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.PromotionPacket> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -113,16 +113,16 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_typeInfo, _token));
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.PromotionPacket> Save(
-      FENRADEX.Dratalix.Domain.PromotionPacket input,
+    public async Task<FENRADEX.Rhodius.Domain.PromotionPacket> Save(
+      FENRADEX.Rhodius.Domain.PromotionPacket input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.PromotionPacket> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.PromotionPacket> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -132,16 +132,16 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_typeInfo, _token));
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.PromotionPacket> Add(
-      FENRADEX.Dratalix.Domain.PromotionPacket input,
+    public async Task<FENRADEX.Rhodius.Domain.PromotionPacket> Add(
+      FENRADEX.Rhodius.Domain.PromotionPacket input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.PromotionPacket> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.PromotionPacket> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -151,9 +151,9 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.PromotionPacket>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.PromotionPacket>(_typeInfo, _token));
     }
     
 

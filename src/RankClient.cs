@@ -7,7 +7,7 @@ using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Components;
-using FENRADEX.Dratalix.Domain;
+using FENRADEX.Rhodius.Domain;
 using GoLive.Blazor.Controls;
 
 namespace FENRADEX.MainWebsite.Web.Client
@@ -28,20 +28,20 @@ namespace FENRADEX.MainWebsite.Web.Client
       _client = client;
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.Rank> Get(
+    public async Task<FENRADEX.Rhodius.Domain.Rank> Get(
       string Id,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.Rank> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.Rank> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.GetAsync($"/api/Rank/Get/{Id}{queryString}", _token);
 
       // A null _typeInfo falls back to reflection-based reading of the Rank body.
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_typeInfo, _token));
     }
     
     /// <summary>
@@ -60,13 +60,13 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
     }
     
-    public async Task<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.Rank>> GetPaged(
+    public async Task<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.Rank>> GetPaged(
       int Page = 1,
       string Filter = null,
       int PageSize = 20,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.Rank>> _typeInfo = null
+      JsonTypeInfo<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.Rank>> _typeInfo = null
       )
     {
 
@@ -86,20 +86,20 @@ namespace FENRADEX.MainWebsite.Web.Client
       using HttpResponseMessage result = await _client.GetAsync($"/api/Rank/GetPaged{queryString}", _token);
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.Rank>>(_token));
+        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.Rank>>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Dratalix.Domain.Rank>>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<GoLive.Blazor.Controls.PagedResponse<FENRADEX.Rhodius.Domain.Rank>>(_typeInfo, _token));
     }
     
     /// <summary>
     /// The body is read whatever the status code, so an error reply is handed to the Rank
     /// deserializer.
     /// </summary>
-    public async Task<FENRADEX.Dratalix.Domain.Rank> Update(
-      FENRADEX.Dratalix.Domain.Rank input,
+    public async Task<FENRADEX.Rhodius.Domain.Rank> Update(
+      FENRADEX.Rhodius.Domain.Rank input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.Rank> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.Rank> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -109,16 +109,16 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_typeInfo, _token));
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.Rank> Save(
-      FENRADEX.Dratalix.Domain.Rank input,
+    public async Task<FENRADEX.Rhodius.Domain.Rank> Save(
+      FENRADEX.Rhodius.Domain.Rank input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.Rank> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.Rank> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -128,16 +128,16 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_typeInfo, _token));
     }
     
-    public async Task<FENRADEX.Dratalix.Domain.Rank> Add(
-      FENRADEX.Dratalix.Domain.Rank input,
+    public async Task<FENRADEX.Rhodius.Domain.Rank> Add(
+      FENRADEX.Rhodius.Domain.Rank input,
       QueryString queryString = default,
       CancellationToken _token = default,
-      JsonTypeInfo<FENRADEX.Dratalix.Domain.Rank> _typeInfo = null
+      JsonTypeInfo<FENRADEX.Rhodius.Domain.Rank> _typeInfo = null
       )
     {
       using HttpResponseMessage result = await _client.PostAsJsonAsync(
@@ -147,9 +147,9 @@ namespace FENRADEX.MainWebsite.Web.Client
       );
 
       if (_typeInfo == null)
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_token));
       else
-        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Dratalix.Domain.Rank>(_typeInfo, _token));
+        return await (result.Content?.ReadFromJsonAsync<FENRADEX.Rhodius.Domain.Rank>(_typeInfo, _token));
     }
     
 

@@ -7,7 +7,7 @@ public static class Ext
     public static async Task<bool> ConfirmAsync(this IHxMessageBoxService messageBoxService,
         string title,
         string text,
-        bool showCloseButton,
+        bool showCloseButton = true,
         MessageBoxButtons buttons = MessageBoxButtons.OkCancel,
         MessageBoxButtons okButton= MessageBoxButtons.Ok)
     {

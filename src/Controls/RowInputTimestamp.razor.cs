@@ -1,5 +1,4 @@
 using GoLive.Blazor.Controls;
-using GoLive.Blazor.Controls.Converters;
 using GoLive.Saturn.Data.Entities;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -23,7 +22,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 				if (Value.CreatedDate.HasValue)
 				{
 					__builder.OpenComponent<RowInputDateTime<DateTime?>>(0);
-					__builder.AddComponentParameter(1, "Title", "First Seen");
+					__builder.AddComponentParameter(1, "Label", "First Seen");
 					// The inputs are disabled; ValueChanged and ValueExpression are still passed
 					// so the inner input can bind and validate against the same properties.
 					__builder.AddComponentParameter(2, "Enabled", new bool?(false));
@@ -35,7 +34,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 				if (Value.LastModifiedDate.HasValue)
 				{
 					__builder.OpenComponent<RowInputDateTime<DateTime?>>(6);
-					__builder.AddComponentParameter(7, "Title", "Last Updated");
+					__builder.AddComponentParameter(7, "Label", "Last Updated");
 					__builder.AddComponentParameter(8, "Enabled", new bool?(false));
 					__builder.AddComponentParameter(9, "Value", Value.LastModifiedDate);
 					__builder.AddComponentParameter(10, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, (DateTime? date) => { Value.LastModifiedDate = date; }));

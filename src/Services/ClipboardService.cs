@@ -7,7 +7,6 @@ using Microsoft.JSInterop;
 
 namespace FENRADEX.MainWebsite.Web.Client.Services
 {
-    [RegisterSingleton]
     public class ClipboardService
     {
         public ClipboardService(IJSRuntime jsRuntime, IHxMessengerService messengerService)

@@ -86,7 +86,6 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
             _ = loadData();
 
         }
-        public ReusablePopup<T> ReusablePopup { get; set; }
 
         protected bool TrackChanges { get; set; } = true;
     }

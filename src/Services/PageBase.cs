@@ -4,7 +4,6 @@ using GoLive.Blazor.Controls.Breadcrumb;
 using FENRADEX.MainWebsite.Web.Client.Services.Authentication;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Havit.Blazor.Components.Web;
-using Havit.Blazor.Components.Web.Bootstrap.Internal;
 using System.Linq.Expressions;
 using System.Web;
 using System.Text.Json;
@@ -83,9 +82,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
             NavigationManager.NavigateTo(Url, false, false);
         }
 
-        public void UpdateUIAsync()
+        public Task UpdateUIAsync()
         {
-            InvokeAsync(async () =>
+            return InvokeAsync(async () =>
             {
                 await UpdateUI();
             });
@@ -114,7 +113,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
         protected async Task DownloadFile(string FileName, string MimeType, byte[] Contents)
         {
             // Use fast method in Wasm mode
-            if (this.JSRuntime is IJSUnmarshalledRuntime)
+            if (OperatingSystem.IsBrowser())
             {
                 BlazorDownloadFile.DownloadFileFast(FileName, MimeType, Contents);
             }

@@ -2,7 +2,6 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services.Authentication;
 using Havit.Blazor.Components.Web.Bootstrap;
 using GoLive.Blazor.Controls;
-using GoLive.Blazor.Controls.Alerts;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Claims;
 using Microsoft.AspNetCore.Components;

@@ -16,13 +16,13 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Shared.DTO;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using GoLive.Blazor.Controls;
-using FH.Rhodius.Domain;
+using FENRADEX.Rhodius.Domain;
 
 namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 {
 	[Route("/Hop")]
 	[Authorize(Roles = "Herald")]
-	public class Index : FilteredPageBase<FH.Rhodius.Domain.Hop>
+	public class Index : FilteredPageBase<FENRADEX.Rhodius.Domain.Hop>
 	{
 		/// <summary>
 		/// Stays null until the first load completes. The card body and the pager are both gated on

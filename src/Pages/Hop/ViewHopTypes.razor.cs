@@ -3,7 +3,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 
 	using FENRADEX.MainWebsite.Web.Client.Controls;
 	using FENRADEX.MainWebsite.Web.Client.Services;
-	using FH.Rhodius.Domain;
+	using FENRADEX.Rhodius.Domain;
 
 	using GoLive.Blazor.Controls;
 

@@ -1,5 +1,5 @@
 using FENRADEX.MainWebsite.Web.Client.Services;
-using FENRADEX.Dratalix.Domain;
+using FENRADEX.Rhodius.Domain;
 using GoLive.Blazor.Controls;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
@@ -16,12 +16,12 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop;
 /// </summary>
 [Route("/Admin/Hop")]
 [Authorize(Roles = "Recruitment")]
-public class Index : FilteredPageBase<Dratalix.Domain.Hop>
+public class Index : FilteredPageBase<Rhodius.Domain.Hop>
 {
     /// <summary>
     /// Null until the first load completes. Several render checks depend on this null state.
     /// </summary>
-    private PagedResponse<Dratalix.Domain.Hop> items;
+    private PagedResponse<Rhodius.Domain.Hop> items;
     [Inject] public AuthenticationStateProvider AuthStateProvider { get; set; }
     private Controls.Card? Card { get; set; }
     /// <summary>
@@ -65,7 +65,7 @@ public class Index : FilteredPageBase<Dratalix.Domain.Hop>
     /// Deletes only after the user confirms. On cancel, nothing is sent and the list is not
     /// reloaded.
     /// </summary>
-    private async Task handleDelete(Dratalix.Domain.Hop context)
+    private async Task handleDelete(Rhodius.Domain.Hop context)
     {
         var confirm = await MessageBox.ConfirmAsync("Confirm", $"Are you sure you want to delete {context.Title}?");
         if (confirm)
@@ -82,7 +82,7 @@ public class Index : FilteredPageBase<Dratalix.Domain.Hop>
     /// Advertising is guarded by the same confirm, alert and reload sequence as delete, so an
     /// accidental click sends nothing.
     /// </summary>
-    private async Task handleAdvertiseHop(Dratalix.Domain.Hop context)
+    private async Task handleAdvertiseHop(Rhodius.Domain.Hop context)
     {
         var confirm = await MessageBox.ConfirmAsync("Confirm", $"Do you want to advertise the hop {context.Title}?");
         if (confirm)
@@ -132,28 +132,28 @@ public class Index : FilteredPageBase<Dratalix.Domain.Hop>
         }));
         __builder.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) => {
             __builder2.OpenElement(27, "div");
-            __builder2.OpenComponent<HxGrid<FENRADEX.Dratalix.Domain.Hop>>(28);
+            __builder2.OpenComponent<HxGrid<FENRADEX.Rhodius.Domain.Hop>>(28);
             __builder2.AddComponentParameter(29, "Hover", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Nullable<bool>>(true));
             // The grid's own request (sorting and paging arguments) is ignored. It always receives
             // the page already fetched into items, and navigation is handled by the Pager below
             // instead.
-            __builder2.AddComponentParameter(30, "DataProvider", new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<FENRADEX.Dratalix.Domain.Hop>(_ => Task.FromResult(GetGridDataProvider(items))));
+            __builder2.AddComponentParameter(30, "DataProvider", new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<FENRADEX.Rhodius.Domain.Hop>(_ => Task.FromResult(GetGridDataProvider(items))));
             __builder2.AddAttribute(31, "Columns", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder3) => {
-                __builder3.OpenComponent<HxGridColumn<FENRADEX.Dratalix.Domain.Hop>>(32);
+                __builder3.OpenComponent<HxGridColumn<FENRADEX.Rhodius.Domain.Hop>>(32);
                 __builder3.AddComponentParameter(33, "HeaderText", "Title");
-                __builder3.AddComponentParameter(34, "ItemTextSelector", ((System.Func<FENRADEX.Dratalix.Domain.Hop, string>)((FENRADEX.Dratalix.Domain.Hop e) => e.Title)));
+                __builder3.AddComponentParameter(34, "ItemTextSelector", ((System.Func<FENRADEX.Rhodius.Domain.Hop, string>)((FENRADEX.Rhodius.Domain.Hop e) => e.Title)));
                 __builder3.CloseComponent();
                 __builder3.AddMarkupContent(35, "\r\n                    ");
-                __builder3.OpenComponent<HxGridColumn<FENRADEX.Dratalix.Domain.Hop>>(36);
+                __builder3.OpenComponent<HxGridColumn<FENRADEX.Rhodius.Domain.Hop>>(36);
                 __builder3.AddComponentParameter(37, "HeaderText", "Date / Time");
                 // Humanize(true) treats HopDateTime as UTC and renders relative text, for example
                 // "in 3 hours" or "2 days ago". A value stored in local time would be shifted by
                 // the UTC offset.
-                __builder3.AddComponentParameter(38, "ItemTextSelector", ((System.Func<FENRADEX.Dratalix.Domain.Hop, string>)((FENRADEX.Dratalix.Domain.Hop e) => e.HopDateTime.Humanize(true))));
+                __builder3.AddComponentParameter(38, "ItemTextSelector", ((System.Func<FENRADEX.Rhodius.Domain.Hop, string>)((FENRADEX.Rhodius.Domain.Hop e) => e.HopDateTime.Humanize(true))));
                 __builder3.CloseComponent();
                 __builder3.AddMarkupContent(39, "\r\n                    ");
-                __builder3.OpenComponent<HxGridColumn<FENRADEX.Dratalix.Domain.Hop>>(40);
-                __builder3.AddComponentParameter(41, "ItemTemplate", ((Microsoft.AspNetCore.Components.RenderFragment<FENRADEX.Dratalix.Domain.Hop>)((FENRADEX.Dratalix.Domain.Hop item) => (__builder4) => {
+                __builder3.OpenComponent<HxGridColumn<FENRADEX.Rhodius.Domain.Hop>>(40);
+                __builder3.AddComponentParameter(41, "ItemTemplate", ((Microsoft.AspNetCore.Components.RenderFragment<FENRADEX.Rhodius.Domain.Hop>)((FENRADEX.Rhodius.Domain.Hop item) => (__builder4) => {
                     __builder4.OpenComponent<HxButtonGroup>(42);
                     __builder4.AddComponentParameter(43, "CssClass", "float-right");
                     __builder4.AddAttribute(44, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder5) => {
@@ -268,7 +268,7 @@ public class Index : FilteredPageBase<Dratalix.Domain.Hop>
             }
             ));
             __builder2.AddComponentReferenceCapture(90, (__value) => {
-                Grid = (Havit.Blazor.Components.Web.Bootstrap.HxGrid<FENRADEX.Dratalix.Domain.Hop>)__value;
+                Grid = (Havit.Blazor.Components.Web.Bootstrap.HxGrid<FENRADEX.Rhodius.Domain.Hop>)__value;
             }
             );
             __builder2.CloseComponent();

@@ -1,0 +1,7 @@
+using GoLive.Saturn.Data.Entities;
+
+namespace FENRADEX.Dratalix.Domain;
+
+public class Location : Entity
+{
+}

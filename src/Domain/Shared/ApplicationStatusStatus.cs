@@ -1,0 +1,9 @@
+namespace FENRADEX.MainWebsite.Web.Shared;
+
+public enum ApplicationStatusStatus
+{
+    None,
+    Pending,
+    Rejected,
+    Accepted
+}

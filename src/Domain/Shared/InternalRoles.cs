@@ -1,0 +1,6 @@
+namespace FENRADEX.MainWebsite.Web.Shared;
+
+public static class InternalRoles
+{
+    public const string Recruitment = "Recruitment";
+}
