@@ -1,8 +1,6 @@
 // Stand-in for the site's web server, which is not part of this repository and cannot be had here:
 // it renders the client's Host page, serves the WebAssembly client, and answers the client's /api
 // calls from memory (nothing is kept between runs), with a Discord sign-in stand-in (SignIn.cs).
-using FENRADEX.Rhodius.Domain;
-using FENRADEX.Rhodius.Domain.Discord;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.IdentityModel.Tokens;
 
@@ -46,10 +44,14 @@ public class StandInServer
         app.MapRazorComponents<FENRADEX.MainWebsite.Web.Client.Host>().AddInteractiveWebAssemblyRenderMode();
 
         app.MapSignIn();
-        app.MapCrud<Award>("Award", Herald, Recruitment);
-        app.MapCrud<HopType>("HopType", Herald, Recruitment);
-        app.MapCrud<Ship>("Ship", Herald, Recruitment);
         app.MapCrud<FENRADEX.Dratalix.Domain.Location>("Location", Recruitment, Recruitment);
+        app.MapApplications();
+        app.MapExams();
+        app.MapCourses();
+        app.MapCatalogues();
+        app.MapHops();
+        app.MapDossier();
+        app.MapHeralds();
 
         app.Run();
     }
