@@ -39,11 +39,20 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 				// by the grid.
 				__builder2.AddComponentParameter( 7, "DataProvider", ( GridDataProviderDelegate<Award> )( ( GridDataProviderRequest<Award> _ ) => FENRADEX.MainWebsite.Web.Client.Services.Grid.GetGridDataProvider2<Award>( items ) ) );
 				__builder2.AddAttribute( 8, "Columns", ( Microsoft.AspNetCore.Components.RenderFragment )( ( Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder3 ) => {
-					global::__Blazor.FH.MainWebsite.Web.Client.Pages.Hop.ViewAwards.TypeInference.CreateHxGridColumn_0<Award>( __builder3, 9, null, 10, "Name", 11, ( Award e ) => e.Name );
+					__builder3.OpenComponent<HxGridColumn<Award>>( 9 );
+					__builder3.AddComponentParameter( 10, "HeaderText", "Name" );
+					__builder3.AddComponentParameter( 11, "ItemTextSelector", ( Func<Award, string> )( ( Award e ) => e.Name ) );
+					__builder3.CloseComponent();
 					__builder3.AddMarkupContent( 12, "\r\n                    " );
-					global::__Blazor.FH.MainWebsite.Web.Client.Pages.Hop.ViewAwards.TypeInference.CreateHxGridColumn_1<Award>( __builder3, 13, null, 14, "Points", 15, ( Award e ) => e.Points.ToString() );
+					__builder3.OpenComponent<HxGridColumn<Award>>( 13 );
+					__builder3.AddComponentParameter( 14, "HeaderText", "Points" );
+					__builder3.AddComponentParameter( 15, "ItemTextSelector", ( Func<Award, string> )( ( Award e ) => e.Points.ToString() ) );
+					__builder3.CloseComponent();
 					__builder3.AddMarkupContent( 16, "\r\n                    " );
-					global::__Blazor.FH.MainWebsite.Web.Client.Pages.Hop.ViewAwards.TypeInference.CreateHxGridColumn_2<Award>( __builder3, 17, null, 18, "Description", 19, ( Award e ) => e.Description );
+					__builder3.OpenComponent<HxGridColumn<Award>>( 17 );
+					__builder3.AddComponentParameter( 18, "HeaderText", "Description" );
+					__builder3.AddComponentParameter( 19, "ItemTextSelector", ( Func<Award, string> )( ( Award e ) => e.Description ) );
+					__builder3.CloseComponent();
 				} ) );
 				__builder2.AddComponentReferenceCapture( 20, ( __value ) => {
 #pragma warning disable CS8601 // Possible null reference assignment.

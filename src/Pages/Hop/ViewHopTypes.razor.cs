@@ -36,9 +36,15 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 				// which loadData fetches with the current filter and page.
 				__builder2.AddComponentParameter( 7, "DataProvider", ( GridDataProviderDelegate<HopType> )( ( GridDataProviderRequest<HopType> r ) => FENRADEX.MainWebsite.Web.Client.Services.Grid.GetGridDataProvider2<HopType>( items ) ) );
 				__builder2.AddAttribute( 8, "Columns", ( Microsoft.AspNetCore.Components.RenderFragment )( ( Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder3 ) => {
-					global::__Blazor.FH.MainWebsite.Web.Client.Pages.Hop.ViewHopTypes.TypeInference.CreateHxGridColumn_0<HopType>( __builder3, 9, null, 10, "Name", 11, ( HopType e ) => e.Name );
+					__builder3.OpenComponent<HxGridColumn<HopType>>( 9 );
+					__builder3.AddComponentParameter( 10, "HeaderText", "Name" );
+					__builder3.AddComponentParameter( 11, "ItemTextSelector", ( Func<HopType, string> )( ( HopType e ) => e.Name ) );
+					__builder3.CloseComponent();
 					__builder3.AddMarkupContent( 12, "\r\n\t\t\t\t\t" );
-					global::__Blazor.FH.MainWebsite.Web.Client.Pages.Hop.ViewHopTypes.TypeInference.CreateHxGridColumn_1<HopType>( __builder3, 13, null, 14, "Description", 15, ( HopType e ) => e.Description );
+					__builder3.OpenComponent<HxGridColumn<HopType>>( 13 );
+					__builder3.AddComponentParameter( 14, "HeaderText", "Description" );
+					__builder3.AddComponentParameter( 15, "ItemTextSelector", ( Func<HopType, string> )( ( HopType e ) => e.Description ) );
+					__builder3.CloseComponent();
 				} ) );
 				__builder2.AddComponentReferenceCapture( 16, ( __value ) => {
 #pragma warning disable CS8601 // Possible null reference assignment.

@@ -21,8 +21,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Award
             // The switch has no default arm; any other ViewState value throws at render time.
             return State switch
             {
-                ViewState.View => "Viewing Award \"" + item?.Name + "\"",
-                ViewState.Edit => "Editing Award \"" + item?.Name + "\"",
+                ViewState.View => "Viewing Award \"" + model?.Name + "\"",
+                ViewState.Edit => "Editing Award \"" + model?.Name + "\"",
                 ViewState.Add => "Adding Award"
             };
         }
@@ -31,7 +31,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Award
         {
             IsLoading = true;
             // IsLoading drives the form's tab loader while the award is fetched.
-            item = await Api.Award.Get(Id);
+            model = await Api.Award.Get(Id);
             IsLoading = false;
             StateHasChanged();
         }
@@ -40,7 +40,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Award
         {
             // Success alert and navigation run only after Save completes; a thrown exception skips
             // both.
-            await Api.Award.Save(item);
+            await Api.Award.Save(model);
             ShowAlert(AlertSuccess, "Item Saved", "Saved");
             PageRoutes.Admin_Award(NavigationManager);
         }

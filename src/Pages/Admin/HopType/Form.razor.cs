@@ -35,8 +35,8 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
         // Any state other than these three throws, so a new ViewState value must be added here.
         return State switch
         {
-            ViewState.View => "Viewing Hop type \"" + aqo?.Name + '\"',
-            ViewState.Edit => "Editing Hop type \"" + aqo?.Name + '\"',
+            ViewState.View => "Viewing Hop type \"" + model?.Name + '\"',
+            ViewState.Edit => "Editing Hop type \"" + model?.Name + '\"',
             ViewState.Add => "Adding Hop type",
             _ => throw new SwitchExpressionException(State)
         };
@@ -46,7 +46,7 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
     {
         IsLoading = true;
         var attendee = await Api.HopType.Get(Id);
-        aqo = attendee;
+        model = attendee;
         IsLoading = false;
         // Forces a re-render once the load has finished, so the form shows the loaded type instead
         // of the loading view.
@@ -60,7 +60,7 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
     /// </summary>
     private async Task HandleValidSubmit()
     {
-        await Api.HopType.Save(aqo);
+        await Api.HopType.Save(model);
         ShowAlert(AlertSuccess, "Item Saved", "Saved");
         PageRoutes.Admin_HopType(NavigationManager, false, false);
     }
@@ -80,7 +80,7 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
     private void renderEditForm(RenderTreeBuilder builder)
     {
         builder.OpenComponent<ConditionalEditForm>(0);
-        builder.AddComponentParameter(1, "Model", aqo);
+        builder.AddComponentParameter(1, "Model", model);
         builder.AddComponentParameter(2, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
         builder.AddComponentParameter(3, "UseTabLoader", true);
         builder.AddComponentParameter(4, "IsLoading", IsLoading);
@@ -101,17 +101,17 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
         builder.OpenComponent<RowInputText>(2);
         builder.AddComponentParameter(3, "Label", "Name");
         builder.AddComponentParameter(4, "Enabled", (bool?)!Disabled);
-        builder.AddComponentParameter(5, "Value", aqo.Name);
-        builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => aqo.Name = value)));
-        builder.AddComponentParameter(7, "ValueExpression", (Expression<Func<string>>)(() => aqo.Name));
+        builder.AddComponentParameter(5, "Value", model.Name);
+        builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => model.Name = value)));
+        builder.AddComponentParameter(7, "ValueExpression", (Expression<Func<string>>)(() => model.Name));
         builder.CloseComponent();
 
         builder.OpenComponent<RowInputTextArea>(8);
         builder.AddComponentParameter(9, "Label", "Description");
         builder.AddComponentParameter(10, "Enabled", (bool?)!Disabled);
-        builder.AddComponentParameter(11, "Value", aqo.Description);
-        builder.AddComponentParameter(12, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => aqo.Description = value)));
-        builder.AddComponentParameter(13, "ValueExpression", (Expression<Func<string>>)(() => aqo.Description));
+        builder.AddComponentParameter(11, "Value", model.Description);
+        builder.AddComponentParameter(12, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => model.Description = value)));
+        builder.AddComponentParameter(13, "ValueExpression", (Expression<Func<string>>)(() => model.Description));
         builder.CloseComponent();
 
         // Save is left out in the disabled view state, so a read-only view cannot be submitted.

@@ -1,7 +1,6 @@
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Pages;
 using FENRADEX.MainWebsite.Web.Client.Services;
-using FENRADEX.MainWebsite.Web.Client.Support;
 using FENRADEX.MainWebsite.Web.Shared.DTO;
 using GoLive.Blazor.Controls;
 using GoLive.Saturn.Data.Entities;
@@ -9,8 +8,6 @@ using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Http.Extensions;
-using Microsoft.AspNetCore.Http.Extensions;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components;
 using BootstrapBlazor.Components;

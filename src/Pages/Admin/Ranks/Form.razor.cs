@@ -1,7 +1,6 @@
 using FENRADEX.MainWebsite.Web.Client.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
-using GoLive.Saturn.Api.Client;
 using FENRADEX.Rhodius.Domain;
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Shared;
@@ -10,9 +9,9 @@ using Microsoft.AspNetCore.Authorization;
 
 namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Ranks {
 	[Authorize(Roles = InternalRoles.Recruitment)]
-	[Route(Routes.Admin_Rank_Add)]
-	[Route(Routes.Admin_Rank_Edit)]
-	[Route(Routes.Admin_Rank_View)]
+	[Route("/Admin/Rank/Add")]
+	[Route("/Admin/Rank/Edit/{Id}")]
+	[Route("/Admin/Rank/View/{Id}")]
 	public partial class Form : EditablePageBase<Rank> {		
 		/// <summary>
 		/// Route parameters decide the state: with no id the form opens for adding, otherwise the
@@ -25,8 +24,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Ranks {
 		private string getCardTitle() {
 			return State switch
 			{
-				ViewState.View => "Viewing Rank \"" + Entity?.Name + "\"",
-				ViewState.Edit => "Editing Rank \"" + Entity?.Name + "\"",
+				ViewState.View => "Viewing Rank \"" + model?.Name + "\"",
+				ViewState.Edit => "Editing Rank \"" + model?.Name + "\"",
 				ViewState.Add => "Adding Rank"
 			};
 		}
@@ -34,17 +33,17 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Ranks {
 		protected override async Task loadItem() {
 			IsLoading = true;
 			var result = await Api.Rank.Get(Id);
-			// A null result from the API is stored as is, and the markup binds straight to Entity
+			// A null result from the API is stored as is, and the markup binds straight to model
 			// members.
-			Entity = result!;
+			model = result!;
 			IsLoading = false;
-			// Needed because the form's fields and card title depend on Entity, which was set
+			// Needed because the form's fields and card title depend on model, which was set
 			// after the first render.
 			StateHasChanged();
 		}
 
 		private async Task HandleValidSubmit() {
-			await Api.Rank.Save(Entity!);
+			await Api.Rank.Save(model!);
 			ShowAlert(AlertSuccess, "Item Saved", "Saved", true, 5);
 			// Navigation happens only after Save completes, so the list shows the stored rank.
 			PageRoutes.Admin_Rank(NavigationManager);

@@ -27,9 +27,9 @@ public class Form : EditablePageBase<Ship>
 		__builder.AddComponentParameter(1, "Title", (string)(getCardTitle()));
 		__builder.AddAttribute(2, "ChildContent", (RenderFragment)((__builder2) => {
 			__builder2.OpenComponent<ConditionalEditForm>(3);
-			// DataItem is passed as the form model; it must be non-null when the field bindings
+			// model is passed as the form model; it must be non-null when the field bindings
 			// below read its properties.
-			__builder2.AddComponentParameter(4, "Model", (object?)(DataItem));
+			__builder2.AddComponentParameter(4, "Model", (object?)(model));
 			// Submission only reaches HandleValidSubmit after DataAnnotations validation on the
 			// model passes.
 			__builder2.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
@@ -51,29 +51,29 @@ public class Form : EditablePageBase<Ship>
 				// Every field is enabled exactly when the page is not Disabled, so view mode
 				// renders the same layout read-only.
 				__builder3.AddComponentParameter(15, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(16, "Value", (string?)(DataItem.Name));
-				// Two-way binding: the callback writes edits back into DataItem, and the current
+				__builder3.AddComponentParameter(16, "Value", (string?)(model.Name));
+				// Two-way binding: the callback writes edits back into model, and the current
 				// value is passed so the callback is typed to it.
-				__builder3.AddComponentParameter(17, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => DataItem.Name = __value, DataItem.Name));
-				// ValueExpression points validation messages at DataItem.Name; GetProperty throws
+				__builder3.AddComponentParameter(17, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Name = __value, model.Name));
+				// ValueExpression points validation messages at model.Name; GetProperty throws
 				// if the property is renamed on Ship without updating this binding.
-				__builder3.AddComponentParameter(18, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Name") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(18, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Name") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(19, "\r\n        ");
 				__builder3.OpenComponent<RowInputText>(20);
 				__builder3.AddComponentParameter(21, "Label", "Manufacturer");
 				__builder3.AddComponentParameter(22, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(23, "Value", (string?)(DataItem.Manufacturer));
-				__builder3.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => DataItem.Manufacturer = __value, DataItem.Manufacturer));
-				__builder3.AddComponentParameter(25, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Manufacturer") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(23, "Value", (string?)(model.Manufacturer));
+				__builder3.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Manufacturer = __value, model.Manufacturer));
+				__builder3.AddComponentParameter(25, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Manufacturer") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(26, "\r\n        ");
 				__builder3.OpenComponent<RowInputText>(27);
 				__builder3.AddComponentParameter(28, "Label", "Role");
 				__builder3.AddComponentParameter(29, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(30, "Value", (string?)(DataItem.Role));
-				__builder3.AddComponentParameter(31, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => DataItem.Role = __value, DataItem.Role));
-				__builder3.AddComponentParameter(32, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Role") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(30, "Value", (string?)(model.Role));
+				__builder3.AddComponentParameter(31, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Role = __value, model.Role));
+				__builder3.AddComponentParameter(32, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Role") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(33, "\r\n        ");
 				// SCU is bound as a decimal, so the input parses to decimal and an empty entry
@@ -81,29 +81,29 @@ public class Form : EditablePageBase<Ship>
 				__builder3.OpenComponent<RowInputNumber<decimal>>(34);
 				__builder3.AddComponentParameter(35, "Label", "SCU");
 				__builder3.AddComponentParameter(36, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(37, "Value", (decimal)(DataItem.SCU));
-				__builder3.AddComponentParameter(38, "ValueChanged", EventCallback.Factory.CreateInferred(this, (decimal __value) => DataItem.SCU = __value, DataItem.SCU));
-				__builder3.AddComponentParameter(39, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<decimal>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("SCU") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(37, "Value", (decimal)(model.SCU));
+				__builder3.AddComponentParameter(38, "ValueChanged", EventCallback.Factory.CreateInferred(this, (decimal __value) => model.SCU = __value, model.SCU));
+				__builder3.AddComponentParameter(39, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<decimal>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("SCU") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(40, "\r\n        ");
 				__builder3.OpenComponent<RowInputText>(41);
 				__builder3.AddComponentParameter(42, "Label", "Crew");
 				__builder3.AddComponentParameter(43, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(44, "Value", (string?)(DataItem.Crew));
-				__builder3.AddComponentParameter(45, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => DataItem.Crew = __value, DataItem.Crew));
-				__builder3.AddComponentParameter(46, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Crew") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(44, "Value", (string?)(model.Crew));
+				__builder3.AddComponentParameter(45, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Crew = __value, model.Crew));
+				__builder3.AddComponentParameter(46, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Crew") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(47, "\r\n        ");
 				__builder3.OpenComponent<RowInputSelect<bool, bool>>(48);
 				__builder3.AddComponentParameter(49, "Label", "Mining");
 				__builder3.AddComponentParameter(50, "Enabled", (bool?)(!Disabled));
 				// Mining offers exactly the two values true and false; the select shows whichever
-				// matches DataItem.Mining.
+				// matches model.Mining.
 				__builder3.AddComponentParameter(51, "Data", (global::System.Collections.Generic.IEnumerable<bool>?)(new[]{true, false}));
 				__builder3.AddComponentParameter(52, "data-style", "btn-highlight");
-				__builder3.AddComponentParameter(53, "Value", (bool)(DataItem.Mining));
-				__builder3.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => DataItem.Mining = __value, DataItem.Mining));
-				__builder3.AddComponentParameter(55, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Mining") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(53, "Value", (bool)(model.Mining));
+				__builder3.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => model.Mining = __value, model.Mining));
+				__builder3.AddComponentParameter(55, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Mining") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(56, "\r\n        ");
 				__builder3.OpenComponent<RowInputSelect<bool, bool>>(57);
@@ -112,9 +112,9 @@ public class Form : EditablePageBase<Ship>
 				// Stealth uses the same fixed two-value list as Mining.
 				__builder3.AddComponentParameter(60, "Data", (global::System.Collections.Generic.IEnumerable<bool>?)(new[]{true, false}));
 				__builder3.AddComponentParameter(61, "data-style", "btn-highlight");
-				__builder3.AddComponentParameter(62, "Value", (bool)(DataItem.Stealth));
-				__builder3.AddComponentParameter(63, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => DataItem.Stealth = __value, DataItem.Stealth));
-				__builder3.AddComponentParameter(64, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("DataItem", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Stealth") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
+				__builder3.AddComponentParameter(62, "Value", (bool)(model.Stealth));
+				__builder3.AddComponentParameter(63, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => model.Stealth = __value, model.Stealth));
+				__builder3.AddComponentParameter(64, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Stealth") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
 				// The Save button is omitted in view mode, so a read-only page has no way to
 				// submit.
@@ -150,8 +150,8 @@ public class Form : EditablePageBase<Ship>
 	/// </summary>
 	private string getCardTitle() => State switch
 	{
-		ViewState.View => $"Viewing Ship \"{DataItem?.Name}\"",
-		ViewState.Edit => $"Editing Ship \"{DataItem?.Name}\"",
+		ViewState.View => $"Viewing Ship \"{model?.Name}\"",
+		ViewState.Edit => $"Editing Ship \"{model?.Name}\"",
 		ViewState.Add => "Adding Ship"
 	};
 
@@ -160,7 +160,7 @@ public class Form : EditablePageBase<Ship>
 	{
 		// Setting IsLoading first makes the form show its loader while the request is in flight.
 		IsLoading = true;
-		DataItem = await Api.Ship.Get(Id);
+		model = await Api.Ship.Get(Id);
 		IsLoading   = false;
 		// The load finishes asynchronously, so a re-render is requested explicitly to show the
 		// fetched ship and updated title.
@@ -171,7 +171,7 @@ public class Form : EditablePageBase<Ship>
 	{
 		// The same save call handles add and edit; whether it creates or updates depends on the
 		// item's state inside the API client.
-		await Api.Ship.Save(DataItem);
+		await Api.Ship.Save(model);
 
 		// Shows a success alert that the trailing arguments set to dismiss itself after a timeout;
 		// it appears only when Save returns without throwing.

@@ -2,9 +2,7 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using FENRADEX.Rhodius.Domain;
 using GoLive.Blazor.Controls;
-using GoLive.Blazor.Controls.Components;
 using GoLive.Saturn.Data.Entities;
-using GoLive.Saturn.Data.Models;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Authorization;
@@ -32,7 +30,7 @@ public partial class Index : FilteredPageBase<Ship>
     {
         // setState runs before the fetch, so page and filter are saved even if the request fails.
         await setState();
-        items = await Api.Ship.GetPaged(CurrentPage, filterText: FilterText, pageSize: PageSize);
+        items = await Api.Ship.GetPaged(CurrentPage, FilterText, PageSize);
         // Without this refresh the grid would keep showing the previous page; its data provider
         // only wraps the cached items. Grid is null before first render.
         if (Grid != null) await Grid.RefreshDataAsync();
