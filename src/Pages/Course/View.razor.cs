@@ -15,7 +15,7 @@ public partial class View : EditablePageBase<Rhodius.Domain.Course>
 
 	string getCardTitle()
 	{
-		return $"{aqo?.Name ?? ""}";
+		return $"{model?.Name ?? ""}";
 	}
 
 
@@ -24,7 +24,7 @@ public partial class View : EditablePageBase<Rhodius.Domain.Course>
 	{
 		IsLoading = true;
 		Rhodius.Domain.Course? d = await Api.Course.Get(Id);
-		aqo = d;
+		model = d;
 		IsLoading = false;
 		StateHasChanged();
 	}

@@ -13,7 +13,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Courses;
 [Route("/Admin/Course/Add")]
 [Route("/Admin/Course/Edit/{Id}")]
 [Route("/Admin/Course/View/{Id}")]
-public partial class Form : EditablePageBase<Course>
+public partial class Form : EditablePageBase<Rhodius.Domain.Course>
 {
     /// <summary>
     /// Shown as a static-backdrop modal with no close button, so the footer's Close button is the
@@ -33,10 +33,10 @@ public partial class Form : EditablePageBase<Course>
         switch (State)
         {
             case ViewState.View:
-                title = "Viewing Course \"" + item?.Name + "\"";
+                title = "Viewing Course \"" + model?.Name + "\"";
                 break;
             case ViewState.Edit:
-                title = "Editing Course \"" + item?.Name + "\"";
+                title = "Editing Course \"" + model?.Name + "\"";
                 break;
             case ViewState.Add:
                 title = "Adding Course";
@@ -51,7 +51,7 @@ public partial class Form : EditablePageBase<Course>
     protected override async Task loadItem()
     {
         IsLoading = true;
-        item = await Api.Course.Get(Id);
+        model = await Api.Course.Get(Id);
         IsLoading = false;
 
         StateHasChanged();
@@ -59,7 +59,7 @@ public partial class Form : EditablePageBase<Course>
 
     private async Task HandleValidSubmit()
     {
-        await Api.Course.Save(item);
+        await Api.Course.Save(model);
 
         ShowAlert(AlertSuccess, "Item Saved", "Saved");
 
@@ -76,15 +76,15 @@ public partial class Form : EditablePageBase<Course>
 
         // Appended segments go to the end of the ordered list; nothing is sent to the server until
         // the form is submitted.
-        item.CourseSegments.Add(newitem);
+        model.CourseSegments.Add(newitem);
 
         StateHasChanged();
     }
 
-    async Task handleDelete(Course course, CourseSegment segment)
+    async Task handleDelete(Rhodius.Domain.Course course, CourseSegment segment)
     {
         if (await MessageBox.ConfirmAsync("Delete?", "Are you sure you want to remove segment " + segment.Title + "?",
-                false, Havit.Blazor.Components.Web.MessageBoxButtons.AcceptCancel, Havit.Blazor.Components.Web.MessageBoxButtons.Cancel))
+                false, Havit.Blazor.Components.Web.MessageBoxButtons.AcceptCancel, Havit.Blazor.Components.Web.MessageBoxButtons.Ok))
         {
             // Removal only touches the in-memory list; cancelling the confirmation leaves it
             // unchanged.

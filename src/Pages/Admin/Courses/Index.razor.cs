@@ -9,9 +9,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Courses
 {
     [Authorize(Roles = "Recruitment")]
     [Route("/Admin/Course")]
-    public partial class Index : FilteredPageBase<Course>
+    public partial class Index : FilteredPageBase<Rhodius.Domain.Course>
     {
-        private PagedResponse<Course>? items;
+        private PagedResponse<Rhodius.Domain.Course>? items;
 
         private Controls.Card Card { get; set; }
 
