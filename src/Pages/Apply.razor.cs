@@ -2,7 +2,6 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using FENRADEX.MainWebsite.Web.Client.Services.Authentication;
 using FENRADEX.MainWebsite.Web.Shared;
-using GoLive.Blazor.Controls.Alerts;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 

@@ -30,8 +30,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             builder.OpenComponent<Card>(0);
             builder.AddComponentParameter(1, "Title", getCardTitle());
             // The body is hidden until the attempt has loaded, so the field builders below can
-            // dereference aqo without null checks.
-            builder.AddComponentParameter(2, "BodyVisibilityCondition", new Func<bool>(() => aqo is not null));
+            // dereference model without null checks.
+            builder.AddComponentParameter(2, "BodyVisibilityCondition", new Func<bool>(() => model is not null));
             builder.AddComponentParameter(3, "RightContent", (RenderFragment)buildRightContent);
             builder.AddComponentParameter(12, "ChildContent", (RenderFragment)buildCardBody);
             // The sequence numbers here and in the helpers stay fixed and distinct so Blazor can
@@ -57,7 +57,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
         private void buildCardBody(RenderTreeBuilder builder)
         {
             builder.OpenComponent<ConditionalEditForm>(13);
-            builder.AddComponentParameter(14, "Model", aqo);
+            builder.AddComponentParameter(14, "Model", model);
             builder.AddComponentParameter(15, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleValidSubmit));
             builder.AddComponentParameter(16, "UseTabLoader", true);
             builder.AddComponentParameter(17, "IsLoading", IsLoading);
@@ -73,51 +73,51 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             builder.OpenComponent<ValidationSummary>(21);
             builder.CloseComponent();
 
-            addTextInput(builder, 23, "User", Disabled, aqo.User.Item.DisplayName,
-                value => aqo.User.Item.DisplayName = value,
-                () => aqo.User.Item.DisplayName);
-            addTextInput(builder, 30, "Exam", Disabled, aqo.Exam.Item.Name,
-                value => aqo.Exam.Item.Name = value,
-                () => aqo.Exam.Item.Name);
+            addTextInput(builder, 23, "User", Disabled, model.User.Item.DisplayName,
+                value => model.User.Item.DisplayName = value,
+                () => model.User.Item.DisplayName);
+            addTextInput(builder, 30, "Exam", Disabled, model.Exam.Item.Name,
+                value => model.Exam.Item.Name = value,
+                () => model.Exam.Item.Name);
 
-            addRow(builder, 37, "Answers provided", grid => buildAnswerGrid(grid, () => aqo.Answers, "Answer"));
+            addRow(builder, 37, "Answers provided", grid => buildAnswerGrid(grid, () => model.Answers, "Answer"));
 
-            var incorrectAnswers = aqo.IncorrectAnswers;
+            var incorrectAnswers = model.IncorrectAnswers;
             // The recalculated rows open only when there is something to list; a null or empty
             // list renders no grid at all rather than an empty one.
             if (incorrectAnswers != null && incorrectAnswers.Count > 0)
             {
-                addRow(builder, 51, "Incorrect Answers", grid => buildAnswerGrid(grid, () => aqo.IncorrectAnswers, "Correct Answer"));
+                addRow(builder, 51, "Incorrect Answers", grid => buildAnswerGrid(grid, () => model.IncorrectAnswers, "Correct Answer"));
             }
 
             // A reviewed attempt is shown read-only even in Edit state, so a recorded decision
             // cannot be changed through the selects; only the override button below can alter it.
-            if (State == ViewState.View || aqo.Reviewer != null)
+            if (State == ViewState.View || model.Reviewer != null)
             {
-                addRow(builder, 65, "Reviewer", content => content.AddContent(0, aqo?.Reviewer?.Item?.DisplayName));
+                addRow(builder, 65, "Reviewer", content => content.AddContent(0, model?.Reviewer?.Item?.DisplayName));
                 addRow(builder, 70, "Exam Passed?", buildDecision);
                 // The explanation is HTML-encoded before newlines become line breaks, so only the
                 // inserted breaks are markup; reversing the order would encode them too. A null
                 // explanation stays null and renders nothing.
-                addRow(builder, 81, "Explanation", content => content.AddContent(0, new MarkupString(WebUtility.HtmlEncode(aqo.DecisionExplanation)?.Replace("\n", "<br />\n"))));
-                addRow(builder, 86, "Decided On", content => content.AddContent(0, aqo.DecidedOn.Humanize()));
+                addRow(builder, 81, "Explanation", content => content.AddContent(0, new MarkupString(WebUtility.HtmlEncode(model.DecisionExplanation)?.Replace("\n", "<br />\n"))));
+                addRow(builder, 86, "Decided On", content => content.AddContent(0, model.DecidedOn.Humanize()));
             }
             else
             {
-                addYesNoSelect(builder, 90, "Exam passed?", aqo.Decision,
-                    value => aqo.Decision = value,
-                    () => aqo.Decision);
-                addYesNoSelect(builder, 100, "Show decision", aqo.ShowDecision,
-                    value => aqo.ShowDecision = value,
-                    () => aqo.ShowDecision);
-                addTextInput(builder, 110, "Decision explanation", !Disabled, aqo.DecisionExplanation,
-                    value => aqo.DecisionExplanation = value,
-                    () => aqo.DecisionExplanation);
+                addYesNoSelect(builder, 90, "Exam passed?", model.Decision,
+                    value => model.Decision = value,
+                    () => model.Decision);
+                addYesNoSelect(builder, 100, "Show decision", model.ShowDecision,
+                    value => model.ShowDecision = value,
+                    () => model.ShowDecision);
+                addTextInput(builder, 110, "Decision explanation", !Disabled, model.DecisionExplanation,
+                    value => model.DecisionExplanation = value,
+                    () => model.DecisionExplanation);
             }
 
             // Save appears only for an unreviewed attempt opened for editing, matching the branch
             // above that shows the editable selects.
-            if (!Disabled && aqo.Reviewer == null && State == ViewState.Edit)
+            if (!Disabled && model.Reviewer == null && State == ViewState.Edit)
             {
                 builder.AddMarkupContent(116, "<div><button type=\"submit\" class=\"btn btn-primary float-right\">Save</button></div>");
             }
@@ -195,10 +195,10 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
 
         private void buildDecision(RenderTreeBuilder builder)
         {
-            builder.AddContent(73, aqo?.Decision.ToString());
+            builder.AddContent(73, model?.Decision.ToString());
             // The override button is offered only for an explicit fail; a null decision shows no
             // button.
-            if (aqo?.Decision is false)
+            if (model?.Decision is false)
             {
                 builder.OpenComponent<HxButton>(74);
                 builder.AddComponentParameter(75, "Color", ThemeColor.Danger);
@@ -219,8 +219,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             // Only View and Edit are handled; any other state makes this switch throw.
             return State switch
             {
-                ViewState.View => $"Viewing Exam attempt \"{aqo?.Exam?.Item?.Name}\"",
-                ViewState.Edit => $"Editing Exam attempt \"{aqo?.Exam?.Item?.Name}\""
+                ViewState.View => $"Viewing Exam attempt \"{model?.Exam?.Item?.Name}\"",
+                ViewState.Edit => $"Editing Exam attempt \"{model?.Exam?.Item?.Name}\""
             };
         }
 
@@ -229,7 +229,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
         /// View state still leaves Disabled false, which is why the Save button also checks
         /// Reviewer and Edit state.
         /// </summary>
-        protected override bool Disabled => State == ViewState.View && (aqo?.Decision is null);
+        protected override bool Disabled => State == ViewState.View && (model?.Decision is null);
         
         protected override async Task loadItem()
         {
@@ -237,14 +237,14 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             // afterwards; if Get throws it stays set.
             IsLoading = true;
             var e = await Api.ExamAttempt.Get(Id);
-            aqo = e;
+            model = e;
             IsLoading = false;
             StateHasChanged();
         }
 
         private async Task HandleValidSubmit()
         {
-            await Api.ExamAttempt.Save(aqo);
+            await Api.ExamAttempt.Save(model);
             ShowAlert(AlertSuccess, "Item Saved", "Saved");
             // Navigation back to the list happens only after the save has completed.
             PageRoutes.Admin_ExamAttempt(NavigationManager);
