@@ -35,6 +35,7 @@ public class CoursesTests : SiteContext
         var form = Render<CourseForm>();
         Button(form, "Add New Segment").Click();
         Button(form, "Add New Segment").Click();
+        form.WaitForAssertion(() => Assert.Equal(2, Segments(form).Length), Wait);
         return form;
     }
 
