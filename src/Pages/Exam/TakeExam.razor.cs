@@ -121,7 +121,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 				Logger.LogWarning("Error on load\n\n" + ex);
 				// Every load failure is reported as attempts exceeded, whatever the cause.
 				// IsLoading is left true, so the loader stays up after the return.
-				ShowAlert(PageBase.AlertDanger, "Error loading exam", "You have exceed the number of attempts for this exam.", display: false, 5);
+				ShowAlert(AlertDanger, "Error loading exam", "You have exceed the number of attempts for this exam.", autoHide: false, 5);
 				return;
 			}
 			IsLoading = false;
@@ -132,7 +132,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 			try
 			{
 				var result = await Api.Exam.SubmitExamAttempt(Id, AttemptInput);
-				ShowAlert(PageBase.AlertSuccess, "Submitted!", "Your exam was submitted", display: true, 5);
+				ShowAlert(AlertSuccess, "Submitted!", "Your exam was submitted", autoHide: true, 5);
 				// Navigates to the result page of the attempt the server just created, by its
 				// returned id.
 				PageRoutes.Exam_ViewExam(NavigationManager, result.Id);
@@ -141,7 +141,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 			{
 				// The full exception text, stack trace included, goes into the alert shown to the
 				// user.
-				AlertService.ShowAlert(new() { Title = "There was an error submitting this exam", Description = $"The error was: {ex}", Level = PageBase.AlertDanger });
+				AlertService.ShowAlert(new() { Title = "There was an error submitting this exam", Description = $"The error was: {ex}", Level = AlertDanger });
 			}
 		}
 	}

@@ -130,7 +130,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 				// On failure only an alert is shown. attempt stays null, so the card body stays
 				// hidden and the title ends with an empty name.
 				Logger.LogError(ex.ToString());
-				ShowAlert(PageBase.AlertDanger, "Error", "Error loading exam or exam does not exist");
+				ShowAlert(AlertDanger, "Error", "Error loading exam or exam does not exist");
 			}
 		}
 	}

@@ -8,7 +8,6 @@ using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using FENRADEX.MainWebsite.Web.Client.Controls;
-using GoLive.Blazor.Controls.Grid;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Linq.Expressions;
 

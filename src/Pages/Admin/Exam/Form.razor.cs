@@ -42,7 +42,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             builder.AddAttribute(2, "ChildContent", (RenderFragment)(cardContent =>
             {
                 cardContent.OpenComponent<ConditionalEditForm>(3);
-                cardContent.AddComponentParameter(4, "Model", (object)Model);
+                cardContent.AddComponentParameter(4, "Model", (object)model);
                 cardContent.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
                 cardContent.AddComponentParameter(6, "UseTabLoader", true);
                 cardContent.AddComponentParameter(7, "IsLoading", IsLoading);
@@ -61,7 +61,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             {
                 builder.OpenComponent<CardTab>(165);
                 builder.AddComponentParameter(166, "Title", "");
-                builder.AddComponentParameter(167, "BodyVisibilityCondition", new Func<bool>(() => Model != null));
+                builder.AddComponentParameter(167, "BodyVisibilityCondition", new Func<bool>(() => model != null));
                 builder.AddAttribute(168, "ChildContent", (RenderFragment)(tabs =>
                 {
                     // This placeholder tab opens by default, so the passed list is not loaded
@@ -77,7 +77,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                     tabs.AddAttribute(177, "ChildContent", (RenderFragment)(page =>
                     {
                         page.OpenComponent<AdditionalHeraldsTaken>(178);
-                        page.AddComponentParameter(179, "ExamToView", Model);
+                        page.AddComponentParameter(179, "ExamToView", model);
                         page.CloseComponent();
                     }));
                     tabs.CloseComponent();
@@ -127,7 +127,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                 Text = "Newly added question",
             };
 
-            Model.Questions.Add(question);
+            model.Questions.Add(question);
             StateHasChanged();
         }
 
@@ -137,8 +137,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             // title shows empty quotes until then.
             return this.State switch
             {
-                ViewState.View => "Viewing Exam \"" + Model?.Name + "\"",
-                ViewState.Edit => "Editing Exam \"" + Model?.Name + "\"",
+                ViewState.View => "Viewing Exam \"" + model?.Name + "\"",
+                ViewState.Edit => "Editing Exam \"" + model?.Name + "\"",
                 ViewState.Add => "Adding new Exam",
                 _ => throw new System.Runtime.CompilerServices.SwitchExpressionException(),
             };
@@ -152,7 +152,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
         {
             IsLoading = true;
             var saturnResponse = await Api.Exam.Get(Id);
-            Model = saturnResponse;
+            model = saturnResponse;
             IsLoading = false;
 
             StateHasChanged();
@@ -165,13 +165,13 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
         private async Task HandleValidSubmit()
         {
             //check for any questions without a correct choice
-            if (!Model.RequiresManualApproval)
+            if (!model.RequiresManualApproval)
             {
                 // This matches the badge condition in the question grid. A non-free-entry question
                 // that has choices but no correct choice counts as unanswered. A question with
                 // zero choices is not flagged. Manually approved exams skip the check, since their
                 // answers are judged by a person.
-                if (Model.Questions.Any(r => r.FreeEntry is false && r.Choices.Count > 0 && string.IsNullOrEmpty(r.CorrectChoice)))
+                if (model.Questions.Any(r => r.FreeEntry is false && r.Choices.Count > 0 && string.IsNullOrEmpty(r.CorrectChoice)))
                 {
                     // Declining the confirmation aborts the save and leaves every edit in Model.
                     if (await Controls.Ext.ConfirmAsync(MessageBox, "Confirm", "Are you sure you want to save this exam? One or more questions don't have a correct choice set") is false)
@@ -181,7 +181,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
 
 
 
-			var saturnResponse = await Api.Exam.Save(Model);
+			var saturnResponse = await Api.Exam.Save(model);
             ShowAlert(AlertSuccess, "Item Saved", "Saved", true);
 			PageRoutes.Admin_Exam(NavigationManager);
 		}
@@ -250,39 +250,39 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
 
             // Each AddNumberInput call uses six sequence numbers, for example 13 to 18, so the
             // next literal is 19.
-            AddNumberInput<long?>(form, 13, "Version", Model.Version, value => Model.Version = value, () => Model.Version);
+            AddNumberInput<long?>(form, 13, "Version", model.Version, value => model.Version = value, () => model.Version);
             form.AddMarkupContent(19, "\r\n\t\t");
 
             form.OpenComponent<RowInputText>(20);
             form.AddComponentParameter(21, "Label", "Name");
             form.AddComponentParameter(22, "Enabled", (bool?)!Disabled);
-            form.AddComponentParameter(23, "Value", Model.Name);
-            form.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => Model.Name = value)));
-            form.AddComponentParameter(25, "ValueExpression", (Expression<Func<string>>)(() => Model.Name));
+            form.AddComponentParameter(23, "Value", model.Name);
+            form.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => model.Name = value)));
+            form.AddComponentParameter(25, "ValueExpression", (Expression<Func<string>>)(() => model.Name));
             form.CloseComponent();
             form.AddMarkupContent(26, "\r\n\t\t");
 
             // Pass rate is stored as a fraction, not a whole percent. For example, 0.8 means 80%,
             // and 80 would mean 8000%.
-            AddNumberInput<float>(form, 27, "Pass Rate (as a percentage, so 0.8 = 80%)", Model.PassRate, value => Model.PassRate = value, () => Model.PassRate);
+            AddNumberInput<float>(form, 27, "Pass Rate (as a percentage, so 0.8 = 80%)", model.PassRate, value => model.PassRate = value, () => model.PassRate);
             form.AddMarkupContent(33, "\r\n\t\t");
-            AddNumberInput<int?>(form, 34, "Max no. of attempts", Model.ExamLimit, value => Model.ExamLimit = value, () => Model.ExamLimit);
+            AddNumberInput<int?>(form, 34, "Max no. of attempts", model.ExamLimit, value => model.ExamLimit = value, () => model.ExamLimit);
             form.AddMarkupContent(40, "\r\n\t\t");
 
             // Each AddYesNoSelect call uses eight sequence numbers, for example 41 to 48, so the
             // next literal is 49.
-            AddYesNoSelect(form, 41, "Sliding 30 day window?", Model.Sliding30DayWindow, value => Model.Sliding30DayWindow = value, () => Model.Sliding30DayWindow);
+            AddYesNoSelect(form, 41, "Sliding 30 day window?", model.Sliding30DayWindow, value => model.Sliding30DayWindow = value, () => model.Sliding30DayWindow);
             form.AddMarkupContent(49, "\r\n\t\t");
-            AddYesNoSelect(form, 50, "Requires Manual Approval?", Model.RequiresManualApproval, value => Model.RequiresManualApproval = value, () => Model.RequiresManualApproval);
+            AddYesNoSelect(form, 50, "Requires Manual Approval?", model.RequiresManualApproval, value => model.RequiresManualApproval = value, () => model.RequiresManualApproval);
             form.AddMarkupContent(58, "\r\n\t\t\r\n\t\t");
 
             // When set, the exam shows at most this many questions from the list below.
-            AddNumberInput<int?>(form, 59, "Max questions to show", Model.MaxQuestionsToShow, value => Model.MaxQuestionsToShow = value, () => Model.MaxQuestionsToShow);
+            AddNumberInput<int?>(form, 59, "Max questions to show", model.MaxQuestionsToShow, value => model.MaxQuestionsToShow = value, () => model.MaxQuestionsToShow);
             form.AddMarkupContent(65, "\r\n\t\t");
 
-            AddYesNoSelect(form, 66, "Random question order?", Model.RandomiseQuestions, value => Model.RandomiseQuestions = value, () => Model.RandomiseQuestions);
+            AddYesNoSelect(form, 66, "Random question order?", model.RandomiseQuestions, value => model.RandomiseQuestions = value, () => model.RandomiseQuestions);
             form.AddMarkupContent(74, "\r\n\t\t");
-            AddYesNoSelect(form, 75, "Random answer order?", Model.RandomiseAnswers, value => Model.RandomiseAnswers = value, () => Model.RandomiseAnswers);
+            AddYesNoSelect(form, 75, "Random answer order?", model.RandomiseAnswers, value => model.RandomiseAnswers = value, () => model.RandomiseAnswers);
             form.AddMarkupContent(83, "\r\n\t\t\r\n\t\t");
 
             form.OpenComponent<Row>(84);
@@ -316,9 +316,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                 async parameters => await Api.Rank.GetPaged(parameters.CurrentPage, parameters.FilterText, parameters.PageSize)));
             picker.AddComponentParameter(93, "UnassignedDisplay", "(None Assigned)");
             picker.AddComponentParameter(94, "AssignedUnknownDisplay", "(Assigned)");
-            picker.AddComponentParameter(95, "Value", Model.RankOrderRequirement);
-            picker.AddComponentParameter(96, "ValueChanged", EventCallback.Factory.Create<Ref<Domain.Rank>>(this, new Action<Ref<Domain.Rank>>(value => Model.RankOrderRequirement = value)));
-            picker.AddComponentParameter(97, "ValueExpression", (Expression<Func<Ref<Domain.Rank>>>)(() => Model.RankOrderRequirement));
+            picker.AddComponentParameter(95, "Value", model.RankOrderRequirement);
+            picker.AddComponentParameter(96, "ValueChanged", EventCallback.Factory.Create<Ref<Domain.Rank>>(this, new Action<Ref<Domain.Rank>>(value => model.RankOrderRequirement = value)));
+            picker.AddComponentParameter(97, "ValueExpression", (Expression<Func<Ref<Domain.Rank>>>)(() => model.RankOrderRequirement));
             picker.AddAttribute(98, "DisplayContent", (RenderFragment<Ref<Domain.Rank>>)(mainContext => content => content.AddContent(99, mainContext.Item.Name)));
             picker.CloseComponent();
         }
@@ -328,7 +328,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             list.OpenComponent<AutoRefreshingHxGrid<Domain.Question>>(104);
             // The grid pages over the in-memory Model.Questions. Adds, moves and deletes show up
             // on the next refresh without a server call.
-            list.AddComponentParameter(105, "DataProvider", new GridDataProviderDelegate<Domain.Question>(request => Grid.GetGridDataProvider2WithPaging<Domain.Question>(Model.Questions, request)));
+            list.AddComponentParameter(105, "DataProvider", new GridDataProviderDelegate<Domain.Question>(request => Grid.GetGridDataProvider2WithPaging<Domain.Question>(model.Questions, request)));
             list.AddComponentParameter(106, "Hover", (bool?)true);
             list.AddComponentParameter(107, "Striped", (bool?)true);
             list.AddComponentParameter(108, "PageSize", (int?)100);
@@ -358,7 +358,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                 {
                     // Same rule as the save-time warning, so the badge marks exactly the questions
                     // that trigger the confirm prompt.
-                    if (!q.FreeEntry && q.Choices.Count > 0 && string.IsNullOrEmpty(q.CorrectChoice) && !Model.RequiresManualApproval)
+                    if (!q.FreeEntry && q.Choices.Count > 0 && string.IsNullOrEmpty(q.CorrectChoice) && !model.RequiresManualApproval)
                     {
                         cell.OpenComponent<HxBadge>(124);
                         cell.AddComponentParameter(125, "Color", (ThemeColor?)ThemeColor.Danger);
@@ -373,20 +373,20 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                         buttons.OpenComponent<HxButton>(131);
                         // Up is disabled for the first question. The position comes from IndexOf
                         // on the live list, so it updates after every move.
-                        buttons.AddComponentParameter(132, "Enabled", (bool?)(Model.Questions.IndexOf(q) > 0));
+                        buttons.AddComponentParameter(132, "Enabled", (bool?)(model.Questions.IndexOf(q) > 0));
                         buttons.AddComponentParameter(133, "class", "btn-square btn btn-sm btn-primary");
                         buttons.AddComponentParameter(134, "Icon", BootstrapIcon.ChevronUp);
-                        buttons.AddComponentParameter(135, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => Controls.Ext.MoveUp(Model.Questions, q))));
+                        buttons.AddComponentParameter(135, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => Controls.Ext.MoveUp(model.Questions, q))));
                         buttons.CloseComponent();
                         buttons.AddMarkupContent(136, "\r\n\t\t\t\t\t\t\t\t");
 
                         buttons.OpenComponent<HxButton>(137);
                         // Down is disabled for the last question. The Count > 1 check also
                         // disables it when there is only one question.
-                        buttons.AddComponentParameter(138, "Enabled", (bool?)(Model.Questions.IndexOf(q) < Model.Questions.Count - 1 && Model.Questions.Count > 1));
+                        buttons.AddComponentParameter(138, "Enabled", (bool?)(model.Questions.IndexOf(q) < model.Questions.Count - 1 && model.Questions.Count > 1));
                         buttons.AddComponentParameter(139, "class", "btn-square btn btn-sm btn-primary");
                         buttons.AddComponentParameter(140, "Icon", BootstrapIcon.ChevronDown);
-                        buttons.AddComponentParameter(141, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => Controls.Ext.MoveDown(Model.Questions, q))));
+                        buttons.AddComponentParameter(141, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => Controls.Ext.MoveDown(model.Questions, q))));
                         buttons.CloseComponent();
                         buttons.AddMarkupContent(142, "\r\n\r\n\t\t\t\t\t\t\t\t");
 
@@ -403,7 +403,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                         buttons.AddComponentParameter(151, "Icon", BootstrapIcon.Trash3);
                         buttons.AddComponentParameter(152, "CssClass", "btn-danger");
                         buttons.AddComponentParameter(153, "Size", (ButtonSize?)ButtonSize.Small);
-                        buttons.AddComponentParameter(154, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<MouseEventArgs, Task>(async _ => await handleDelete(Model, q))));
+                        buttons.AddComponentParameter(154, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<MouseEventArgs, Task>(async _ => await handleDelete(model, q))));
                         buttons.AddComponentParameter(155, "Tooltip", "Delete");
                         buttons.CloseComponent();
                     }));
