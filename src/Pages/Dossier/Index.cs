@@ -99,7 +99,7 @@ public class Index : PageBase
 							// re-renders it as usual before navigation takes effect.
 							__builder4.AddComponentParameter(41, nameof(Havit.Blazor.Components.Web.Bootstrap.HxButton.OnClick), EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, _ =>
 							{
-								this.PageRoutes.Dossier_Promotion(NavigationManager, false, false);
+								PageRoutes.Dossier_Promotion(NavigationManager, false, false);
 							}));
 							__builder4.CloseComponent();
 						}
@@ -117,7 +117,7 @@ public class Index : PageBase
 							__builder4.AddComponentParameter(48, nameof(Havit.Blazor.Components.Web.Bootstrap.HxButton.Icon), InfoCircle);
 							__builder4.AddComponentParameter(49, nameof(Havit.Blazor.Components.Web.Bootstrap.HxButton.OnClick), EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, _ =>
 							{
-								this.PageRoutes.Dossier_ViewLastPromotion(NavigationManager, false, false);
+								PageRoutes.Dossier_ViewLastPromotion(NavigationManager, false, false);
 							}));
 							__builder4.CloseComponent();
 						}
@@ -143,14 +143,23 @@ public class Index : PageBase
 						__builder4.AddComponentParameter(59, nameof(Havit.Blazor.Components.Web.Bootstrap.HxGrid<CourseEnrollmentDTO>.DataProvider), new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<CourseEnrollmentDTO>(r => Services.Grid.GetGridDataProvider2<CourseEnrollmentDTO>(item.CompletedCourses, r)));
 						__builder4.AddAttribute(60, "Columns", (RenderFragment)(__builder5 =>
 						{
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_0<CourseEnrollmentDTO>(__builder5, 61, null, 62, "Course", 63, (CourseEnrollmentDTO e) => e.CourseItemName);
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<CourseEnrollmentDTO>>(61);
+							__builder5.AddComponentParameter(62, "HeaderText", "Course");
+							__builder5.AddComponentParameter(63, "ItemTextSelector", (Func<CourseEnrollmentDTO, string>)((CourseEnrollmentDTO e) => e.CourseItemName));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(64, "\r\n\t\t\t\t\t\t");
 							// Humanize renders the date relative to the current time, such as "3
 							// days ago", so the text changes as time passes even when the data
 							// does not.
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_1<CourseEnrollmentDTO>(__builder5, 65, null, 66, "Date Enrolled", 67, (CourseEnrollmentDTO e) => e.DateEnrolled.Humanize());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<CourseEnrollmentDTO>>(65);
+							__builder5.AddComponentParameter(66, "HeaderText", "Date Enrolled");
+							__builder5.AddComponentParameter(67, "ItemTextSelector", (Func<CourseEnrollmentDTO, string>)((CourseEnrollmentDTO e) => e.DateEnrolled.Humanize()));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(68, "\r\n\t\t\t\t\t\t");
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_2<CourseEnrollmentDTO>(__builder5, 69, null, 70, "Date Completed", 71, (CourseEnrollmentDTO e) => e.DateCompleted.Humanize());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<CourseEnrollmentDTO>>(69);
+							__builder5.AddComponentParameter(70, "HeaderText", "Date Completed");
+							__builder5.AddComponentParameter(71, "ItemTextSelector", (Func<CourseEnrollmentDTO, string>)((CourseEnrollmentDTO e) => e.DateCompleted.Humanize()));
+							__builder5.CloseComponent();
 						}));
 						__builder4.CloseComponent();
 					}
@@ -173,13 +182,22 @@ public class Index : PageBase
 						__builder4.AddComponentParameter(81, nameof(Havit.Blazor.Components.Web.Bootstrap.HxGrid<ExamAttemptLimited>.DataProvider), new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<ExamAttemptLimited>(r => Services.Grid.GetGridDataProvider2<ExamAttemptLimited>(item.CompletedExams, r)));
 						__builder4.AddAttribute(82, "Columns", (RenderFragment)(__builder5 =>
 						{
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_3<ExamAttemptLimited>(__builder5, 83, null, 84, "Exam Name", 85, (ExamAttemptLimited e) => e.ExamItemName);
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<ExamAttemptLimited>>(83);
+							__builder5.AddComponentParameter(84, "HeaderText", "Exam Name");
+							__builder5.AddComponentParameter(85, "ItemTextSelector", (Func<ExamAttemptLimited, string>)((ExamAttemptLimited e) => e.ExamItemName));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(86, "\r\n\t\t\t\t\t\t");
 							// A null Decision yields a null string, so the cell is left blank
 							// rather than showing "False".
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_4<ExamAttemptLimited>(__builder5, 87, null, 88, "Passed?", 89, (ExamAttemptLimited e) => e.Decision?.ToString());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<ExamAttemptLimited>>(87);
+							__builder5.AddComponentParameter(88, "HeaderText", "Passed?");
+							__builder5.AddComponentParameter(89, "ItemTextSelector", (Func<ExamAttemptLimited, string>)((ExamAttemptLimited e) => e.Decision?.ToString()));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(90, "\r\n\t\t\t\t\t\t");
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_5<ExamAttemptLimited>(__builder5, 91, null, 92, "Taken On", 93, (ExamAttemptLimited e) => e.TakenOn.Humanize());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<ExamAttemptLimited>>(91);
+							__builder5.AddComponentParameter(92, "HeaderText", "Taken On");
+							__builder5.AddComponentParameter(93, "ItemTextSelector", (Func<ExamAttemptLimited, string>)((ExamAttemptLimited e) => e.TakenOn.Humanize()));
+							__builder5.CloseComponent();
 						}));
 						__builder4.CloseComponent();
 					}
@@ -201,18 +219,28 @@ public class Index : PageBase
 						__builder4.AddComponentParameter(103, nameof(Havit.Blazor.Components.Web.Bootstrap.HxGrid<HopLimited2>.DataProvider), new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<HopLimited2>(r => Services.Grid.GetGridDataProvider2<HopLimited2>(item.CompletedHops, r)));
 						__builder4.AddAttribute(104, "Columns", (RenderFragment)(__builder5 =>
 						{
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_6<HopLimited2>(__builder5, 105, null, 106, "Title", 107, (HopLimited2 e) => e.Title);
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<HopLimited2>>(105);
+							__builder5.AddComponentParameter(106, "HeaderText", "Title");
+							__builder5.AddComponentParameter(107, "ItemTextSelector", (Func<HopLimited2, string>)((HopLimited2 e) => e.Title));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(108, "\r\n\t\t\t\t\t\t");
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_7<HopLimited2>(__builder5, 109, null, 110, "Hop Date / Time", 111, (HopLimited2 e) => e.HopDateTime.Humanize());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<HopLimited2>>(109);
+							__builder5.AddComponentParameter(110, "HeaderText", "Hop Date / Time");
+							__builder5.AddComponentParameter(111, "ItemTextSelector", (Func<HopLimited2, string>)((HopLimited2 e) => e.HopDateTime.Humanize()));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(112, "\r\n\t\t\t\t\t\t");
 							// ToString is needed because the column takes a string value.
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_8<HopLimited2>(__builder5, 113, null, 114, "Points Awarded", 115, (HopLimited2 e) => e.PointsAwarded.ToString());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<HopLimited2>>(113);
+							__builder5.AddComponentParameter(114, "HeaderText", "Points Awarded");
+							__builder5.AddComponentParameter(115, "ItemTextSelector", (Func<HopLimited2, string>)((HopLimited2 e) => e.PointsAwarded.ToString()));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(116, "\r\n\t\t\t\t\t\t");
 							// The lambda parameter item shadows the dossier field. Inside this
 							// template, item is the hop row, so item.Id below is that hop's id,
 							// not anything on the dossier. Renaming the parameter to something
 							// else keeps the meaning but makes the shadowing visible.
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_9<HopLimited2>(__builder5, 117, null, 118, (RenderFragment<HopLimited2>)((item) => (__builder6) => {
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<HopLimited2>>(117);
+							__builder5.AddComponentParameter(118, "ItemTemplate", (RenderFragment<HopLimited2>)((item) => (__builder6) => {
 								__builder6.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxButtonGroup>(119);
 								// float-right pushes the button group to the trailing edge of its
 								// cell.
@@ -227,7 +255,7 @@ public class Index : PageBase
 									{
 										// item here is the captured row, so each button navigates
 										// to its own hop.
-										this.PageRoutes.Hop_View(NavigationManager, item.Id, false, false);
+										PageRoutes.Hop_View(NavigationManager, item.Id, false, false);
 									}));
 									__builder7.AddComponentParameter(126, nameof(Havit.Blazor.Components.Web.Bootstrap.HxButton.Tooltip), "View");
 									__builder7.CloseComponent();
@@ -236,6 +264,7 @@ public class Index : PageBase
 								__builder6.CloseComponent();
 							}
 							));
+							__builder5.CloseComponent();
 						}));
 						__builder4.CloseComponent();
 					}
@@ -257,11 +286,20 @@ public class Index : PageBase
 						__builder4.AddComponentParameter(136, nameof(Havit.Blazor.Components.Web.Bootstrap.HxGrid<AwardedAwardLimitedDto>.DataProvider), new Havit.Blazor.Components.Web.Bootstrap.GridDataProviderDelegate<AwardedAwardLimitedDto>(r => Services.Grid.GetGridDataProvider2<AwardedAwardLimitedDto>(item.Awards, r)));
 						__builder4.AddAttribute(137, "Columns", (RenderFragment)(__builder5 =>
 						{
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_10<AwardedAwardLimitedDto>(__builder5, 138, null, 139, "Award", 140, (AwardedAwardLimitedDto e) => e.Name);
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<AwardedAwardLimitedDto>>(138);
+							__builder5.AddComponentParameter(139, "HeaderText", "Award");
+							__builder5.AddComponentParameter(140, "ItemTextSelector", (Func<AwardedAwardLimitedDto, string>)((AwardedAwardLimitedDto e) => e.Name));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(141, "\r\n\t\t\t\t\t\t");
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_11<AwardedAwardLimitedDto>(__builder5, 142, null, 143, "Awarded On", 144, (AwardedAwardLimitedDto e) => e.AwardedOn.Humanize());
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<AwardedAwardLimitedDto>>(142);
+							__builder5.AddComponentParameter(143, "HeaderText", "Awarded On");
+							__builder5.AddComponentParameter(144, "ItemTextSelector", (Func<AwardedAwardLimitedDto, string>)((AwardedAwardLimitedDto e) => e.AwardedOn.Humanize()));
+							__builder5.CloseComponent();
 							__builder5.AddMarkupContent(145, "\r\n\t\t\t\t\t\t");
-							__Blazor.FH.MainWebsite.Web.Client.Pages.Dossier.Index.TypeInference.CreateHxGridColumn_12<AwardedAwardLimitedDto>(__builder5, 146, null, 147, "Awarded For Hop", 148, (AwardedAwardLimitedDto e) => e.HopName);
+							__builder5.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxGridColumn<AwardedAwardLimitedDto>>(146);
+							__builder5.AddComponentParameter(147, "HeaderText", "Awarded For Hop");
+							__builder5.AddComponentParameter(148, "ItemTextSelector", (Func<AwardedAwardLimitedDto, string>)((AwardedAwardLimitedDto e) => e.HopName));
+							__builder5.CloseComponent();
 						}));
 						__builder4.CloseComponent();
 					}

@@ -1,13 +1,7 @@
 using System;
 using FENRADEX.MainWebsite.Web.Shared;
 using FENRADEX.MainWebsite.Web.Client.Controls;
-using FENRADEX.MainWebsite.Web.Shared.Controls;
 using GoLive.Blazor.Controls;
-using GoLive.Blazor.Controls.Grid;
-using GoLive.Blazor.Controls.Core;
-using GoLive.Blazor.Controls.Services;
-using GoLive.Blazor.Controls.Charts;
-using GoLive.Blazor.Controls.Tables;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

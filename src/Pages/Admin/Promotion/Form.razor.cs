@@ -28,8 +28,8 @@ public partial class Form : EditablePageBase<PromotionPacket>
         // The switch covers only View and Edit; any other ViewState value throws at render time.
         return State switch
         {
-            ViewState.View => $"Promotion packet for " + Item?.User?.Item?.DisplayName,
-            ViewState.Edit => $"Promotion packet for " + Item?.User?.Item?.DisplayName
+            ViewState.View => $"Promotion packet for " + model?.User?.Item?.DisplayName,
+            ViewState.Edit => $"Promotion packet for " + model?.User?.Item?.DisplayName
         };
     }
 
@@ -38,14 +38,14 @@ public partial class Form : EditablePageBase<PromotionPacket>
         // IsLoading stays true if Get throws, so the form keeps showing its loader.
         IsLoading = true;
         var data = await Api.PromotionPacket.Get(Id);
-        Item = data;
+        model = data;
         IsLoading = false;
         StateHasChanged();
     }
 
     private async Task HandleValidSubmit()
     {
-        await Api.PromotionPacket.Save(Item);
+        await Api.PromotionPacket.Save(model);
         ShowAlert(AlertSuccess, "Item Saved", "Saved", true, 5);
         // Saving does not clear the form; navigating to the packet list right after the save means
         // a decided packet is never left open in Edit state.
