@@ -32,19 +32,12 @@ public static class Courses
             var rankOrder = store.Get<Rank>(caller.Rank?.Id)?.RankOrder ?? 0;
             var enrolments = Enrolments(store, caller.Id!);
             var courses = store.All<Course>();
-            List<CourseEnrollmentDTO> Dto(bool completed) => enrolments.Where(e => e.DateCompleted.HasValue == completed)
-                .Select(e => (e, c: courses.FirstOrDefault(c => c.Id == e.CourseId))).Where(x => x.c is not null)
-                .Select(x => new CourseEnrollmentDTO
-                {
-                    Id = x.e.Id, CourseId = x.c!.Id, CourseItemName = x.c.Name, CourseItemDescription = x.c.Description,
-                    DateEnrolled = x.e.DateEnrolled, DateCompleted = x.e.DateCompleted
-                }).ToList();
             return store.Out(new CoursePage
             {
-                EnrolledCourses = Dto(false),
+                EnrolledCourses = EnrollmentDtos(store, caller.Id!, false),
                 AvailableCourses = courses.Where(c => c.RankOrderRequirementValue <= rankOrder && enrolments.All(e => e.CourseId != c.Id))
                     .Select(c => new Course_Limited { Id = c.Id, Name = c.Name, Description = c.Description }).ToList(),
-                CompletedCourses = Dto(true)
+                CompletedCourses = EnrollmentDtos(store, caller.Id!, true)
             });
         });
 
@@ -71,6 +64,19 @@ public static class Courses
             store.Delete<CourseEnrollment>(id);
             return Results.Ok();
         });
+    }
+
+    /// <summary>The user's enrolments, completed or not yet, as the pages list them (the dossier too).</summary>
+    public static List<CourseEnrollmentDTO> EnrollmentDtos(Store store, string userId, bool completed)
+    {
+        var courses = store.All<Course>();
+        return Enrolments(store, userId).Where(e => e.DateCompleted.HasValue == completed)
+            .Select(e => (e, c: courses.FirstOrDefault(c => c.Id == e.CourseId))).Where(x => x.c is not null)
+            .Select(x => new CourseEnrollmentDTO
+            {
+                Id = x.e.Id, CourseId = x.c!.Id, CourseItemName = x.c.Name, CourseItemDescription = x.c.Description,
+                DateEnrolled = x.e.DateEnrolled, DateCompleted = x.e.DateCompleted
+            }).ToList();
     }
 
     /// <summary>The user's enrolments; one not yet completed is completed (and kept so) once the user holds a pass of the course's exam taken since enrolling.</summary>

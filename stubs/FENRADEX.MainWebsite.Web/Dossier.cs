@@ -30,8 +30,7 @@ public static class Dossier
                 HopsRequiredForNextRank = Math.Max(0, p.Requirements.HopsOutstanding),
                 PointsNeededForNextRank = Math.Max(0, p.Requirements.PointsOutstanding),
                 EligibleForPromotion = p.Requirements.Eligible, HasLatestPacket = p.Packets.Count > 0,
-                // Course enrolments belong to the courses area, whose store this branch does not have.
-                CompletedCourses = [],
+                CompletedCourses = Courses.EnrollmentDtos(store, user.Id!, true),
                 CompletedExams = store.All<ExamAttempt>().Where(a => a.User?.Id == user.Id).OrderByDescending(a => a.TakenOn).Take(20)
                     .Select(a => new ExamAttemptLimited { Id = a.Id, ExamItemName = store.Get<Exam>(a.Exam?.Id)?.Name, Decision = a.Decision, TakenOn = a.TakenOn }).ToList(),
                 CompletedHops = HopsOf(store, user.Id).Take(20).ToList(),

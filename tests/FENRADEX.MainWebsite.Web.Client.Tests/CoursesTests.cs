@@ -47,14 +47,15 @@ public class CoursesTests : SiteContext
         form.FindAll("form input")[0].Change("Test Course");
         foreach (var (row, title) in new[] { (0, "Intro"), (1, "Flight basics") })
         {
-            form.FindAll("table")[0].QuerySelectorAll("tbody tr")[row].QuerySelector("button[title=Edit]")!.Click();
+            await Press(form, () => form.FindAll("table")[0].QuerySelectorAll("tbody tr")[row].QuerySelector("button[title=Edit]")!);
+            form.WaitForAssertion(() => Assert.Equal(2, form.FindAll(".modal input").Count), Wait);
             form.FindAll(".modal input")[0].Change(title);
             form.FindAll(".modal input")[1].Change("https://video.example/" + row);
             form.Find(".modal textarea").Change("About " + title);
             Button(form, "Close", ".modal").Click();
         }
-        form.FindAll("table")[0].QuerySelectorAll("tbody tr")[1].QuerySelector("button")!.Click();
-        Assert.Equal(["Flight basics", "Intro"], Segments(form));
+        await Press(form, () => form.FindAll("table")[0].QuerySelectorAll("tbody tr")[1].QuerySelector("button")!);
+        form.WaitForAssertion(() => Assert.Equal(["Flight basics", "Intro"], Segments(form)), Wait);
         form.FindAll("form input")[3].Change("Further reading");
         Button(form, "Add New Item").Click();
         form.FindAll(".modal input")[0].Change("https://example.org/manual");

@@ -59,16 +59,16 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Dossier
 				body.AddComponentParameter(25, "Title", "Exams Outstanding");
 				body.AddAttribute(26, "ChildContent", (RenderFragment)(row =>
 				{
-					row.OpenComponent<AutoRefreshingHxGrid<Exam>>(27);
+					row.OpenComponent<AutoRefreshingHxGrid<Rhodius.Domain.Exam>>(27);
 					row.AddComponentParameter(28, "Hover", (bool?)true);
 					// The grid pages the already-loaded ExamsOutstanding collection rather than
 					// calling the server per request.
-					row.AddComponentParameter(29, "DataProvider", new GridDataProviderDelegate<Exam>(request => Grid.GetGridDataProvider2<Exam>(item.ExamsOutstanding, request)));
+					row.AddComponentParameter(29, "DataProvider", new GridDataProviderDelegate<Rhodius.Domain.Exam>(request => Grid.GetGridDataProvider2<Rhodius.Domain.Exam>(item.ExamsOutstanding, request)));
 					row.AddAttribute(30, "Columns", (RenderFragment)(columns =>
 					{
-						columns.OpenComponent<HxGridColumn<Exam>>(31);
+						columns.OpenComponent<HxGridColumn<Rhodius.Domain.Exam>>(31);
 						columns.AddComponentParameter(32, "HeaderText", "Exam Name");
-						columns.AddComponentParameter(33, "ItemTextSelector", new Func<Exam, string>(e => e.Name));
+						columns.AddComponentParameter(33, "ItemTextSelector", new Func<Rhodius.Domain.Exam, string>(e => e.Name));
 						columns.CloseComponent();
 					}));
 					row.CloseComponent();
