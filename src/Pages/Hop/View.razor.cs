@@ -2,7 +2,6 @@
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using FENRADEX.MainWebsite.Web.Shared.DTO;
-using FENRADEX.MainWebsite.Web.Shared.Extensions;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -28,8 +27,8 @@ public partial class View : EditablePageBase<HopLimited>
     // The switch has no default arm, so any other ViewState value throws.
     return State switch
     {
-      ViewState.View => $"Viewing Hop \"{data?.Title}\"",
-      ViewState.Edit => $"Editing Hop \"{data?.Title}\"",
+      ViewState.View => $"Viewing Hop \"{model?.Title}\"",
+      ViewState.Edit => $"Editing Hop \"{model?.Title}\"",
       ViewState.Add => $"Adding Hop",
     };
   }
@@ -41,7 +40,7 @@ public partial class View : EditablePageBase<HopLimited>
   protected override async Task loadItem()
   {
     IsLoading = true;
-    data = await Api.Hop.GetLimited(Id);
+    model = await Api.Hop.GetLimited(Id);
     IsLoading = false;
     StateHasChanged();
   }

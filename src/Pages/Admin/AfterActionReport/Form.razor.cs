@@ -3,7 +3,6 @@ using FENRADEX.Rhodius.Domain;
 using FENRADEX.Rhodius.Domain.Discord;
 using GoLive.Saturn.Data.Abstractions;
 using GoLive.Saturn.Data.Entities;
-using GoLive.Saturn.Data.MigrationModels;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -28,20 +27,20 @@ public partial class Form : EditablePageBase<Rhodius.Domain.AfterActionReport>
 
 	private string getCardTitle()
 	{
-		// Null-conditionals keep the title renderable before aqo loads.
-		return $"Viewing After action report \"{aqo?.Hop?.Item?.Title}\"";
+		// Null-conditionals keep the title renderable before model loads.
+		return $"Viewing After action report \"{model?.Hop?.Item?.Title}\"";
 	}
 
 	/// <summary>
-	/// Loads the report for the route Id into aqo; IsLoading stays true until the fetch returns so
+	/// Loads the report for the route Id into model; IsLoading stays true until the fetch returns so
 	/// the form shows its loader. StateHasChanged is called explicitly so the nomination grid,
-	/// gated on aqo being non-null, renders.
+	/// gated on model being non-null, renders.
 	/// </summary>
 	protected override async Task loadItem()
 	{
 		IsLoading = true;
 		var i = await Api.AfterActionReport.Get(Id );
-		aqo = i;
+		model = i;
 		IsLoading = false;
 		StateHasChanged();
 	}

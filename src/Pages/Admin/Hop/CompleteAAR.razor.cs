@@ -8,7 +8,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop;
 
 [Authorize(Roles = "Recruitment")]
 [Route("/Admin/Hop/CompleteAAR/{Id}")]
-public partial class CompleteAAR : EditablePageBase<AfterActionReport>
+public partial class CompleteAAR : EditablePageBase<Rhodius.Domain.AfterActionReport>
 {
     private FENRADEX.Rhodius.Domain.Hop hop;
 
@@ -43,7 +43,7 @@ public partial class CompleteAAR : EditablePageBase<AfterActionReport>
 
     }
 
-    private List<AfterActionReport> reports = [];
+    private List<Rhodius.Domain.AfterActionReport> reports = [];
 
     /// <summary>
     /// Holds the same objects shown in the report grids, so editing points or award in either grid

@@ -1,7 +1,6 @@
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using Havit.Blazor.Components.Web.Bootstrap;
-using Havit.Blazor.Components.Web.Bootstrap.Localization;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -13,10 +12,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using GoLive.Saturn.Data.Entities;
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
-using FENRADEX.MainWebsite.Web.Shared.Logic;
 using Havit.Blazor.Components.Web.Bootstrap;
-using Havit.Blazor.Components.Web.Bootstrap.Localization;
-using FENRADEX.MainWebsite.Web.Client.Services.Breadcrumb;
 using Havit.Blazor.Components.Web;
 using FENRADEX.Rhodius.Domain.Discord;
 using FENRADEX.MainWebsite.Web.Shared;
@@ -41,7 +37,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
             builder.AddAttribute(2, "ChildContent", (RenderFragment)(cardBuilder =>
             {
                 cardBuilder.OpenComponent<ConditionalEditForm>(3);
-                cardBuilder.AddComponentParameter(4, "Model", (object)aqo);
+                cardBuilder.AddComponentParameter(4, "Model", (object)model);
                 cardBuilder.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
                 cardBuilder.AddComponentParameter(6, "UseTabLoader", true);
                 cardBuilder.AddComponentParameter(7, "IsLoading", IsLoading);
@@ -95,15 +91,15 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
                 await Api.Herald.GetPaged(parameters.CurrentPage, parameters.FilterText, parameters.PageSize)));
             builder.AddComponentParameter(23, "UnassignedDisplay", "(None Assigned)");
             builder.AddComponentParameter(24, "AssignedUnknownDisplay", "(Assigned)");
-            builder.AddComponentParameter(25, "Value", aqo.VerifiedMembersAttended);
+            builder.AddComponentParameter(25, "Value", model.VerifiedMembersAttended);
             builder.AddComponentParameter(26, "ValueChanged", EventCallback.Factory.Create<List<Ref<DiscordUser>>>(this, new Action<List<Ref<DiscordUser>>>(value =>
             {
-                aqo.VerifiedMembersAttended = value;
+                model.VerifiedMembersAttended = value;
             })));
             // Value, ValueChanged and ValueExpression together form the two-way binding. The
             // expression lets the form's validation identify the VerifiedMembersAttended field for
             // messages.
-            builder.AddComponentParameter(27, "ValueExpression", (Expression<Func<List<Ref<DiscordUser>>>>)(() => aqo.VerifiedMembersAttended));
+            builder.AddComponentParameter(27, "ValueExpression", (Expression<Func<List<Ref<DiscordUser>>>>)(() => model.VerifiedMembersAttended));
             builder.AddAttribute(28, "DisplayContent", (RenderFragment<List<Ref<DiscordUser>>>)(mainContext => gridBuilder =>
             {
                 gridBuilder.OpenComponent<AutoRefreshingHxGrid<Ref<DiscordUser>>>(29);
@@ -130,9 +126,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
 
         string getCardTitle()
         {
-            // Before loadItem completes, aqo is null and the concatenation treats the null title
+            // Before loadItem completes, model is a new Hop and the concatenation treats the null title
             // as empty, giving: Editing attendees for Hop "".
-            return "Editing attendees for Hop \""+aqo?.Title+"\"";
+            return "Editing attendees for Hop \""+model?.Title+"\"";
         }
 
         protected override async Task loadItem()
@@ -141,7 +137,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
             // request is pending.
             IsLoading = true;
             
-            aqo = await Api.Hop.Get(Id);
+            model = await Api.Hop.Get(Id);
 
             IsLoading = false;
             // An explicit render request ensures the card title and form pick up the loaded item
@@ -151,7 +147,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
 
         private async Task HandleValidSubmit()
         {
-            await Api.Hop.Save(aqo);
+            await Api.Hop.Save(model);
             // The alert is raised before navigating away, so it can carry over to the event list
             // page.
             ShowAlert(AlertSuccess, "Item Saved", "Saved", true, 5);

@@ -1,5 +1,4 @@
 using FENRADEX.MainWebsite.Web.Client.Controls;
-using FENRADEX.MainWebsite.Web.Client.Pages.Rhodi.Sign;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using FENRADEX.MainWebsite.Web.Shared;
 using FENRADEX.Rhodius.Domain;
@@ -30,8 +29,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
             // Any state other than View, Edit or Add has no arm and throws at render.
             return State switch
             {
-                ViewState.View => $"Viewing Hop \"{Item?.Title}\"",
-                ViewState.Edit => $"Editing Hop \"{Item?.Title}\"",
+                ViewState.View => $"Viewing Hop \"{model?.Title}\"",
+                ViewState.Edit => $"Editing Hop \"{model?.Title}\"",
                 ViewState.Add => $"Adding Hop",
             };
         }
@@ -40,15 +39,15 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
         {
             IsLoading = true;
             // Id comes from the Edit or View route; the Add route has no Id.
-            Item = await Api.Hop.Get(Id);
-            // Cleared after the fetch so the form's tab loader stays up until Item is set.
+            model = await Api.Hop.Get(Id);
+            // Cleared after the fetch so the form's tab loader stays up until model is set.
             IsLoading = false;
             StateHasChanged();
         }
 
         private async Task HandleValidSubmit()
         {
-            await Api.Hop.Save(Item);
+            await Api.Hop.Save(model);
 
             ShowAlert(AlertSuccess, "Item Saved", "Saved", true, 5);
             // Navigation runs only after Save completes, so the list page loads with the saved

@@ -21,7 +21,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop;
 /// </summary>
 [Authorize(Roles = "Recruitment")]
 [Route("/Admin/Hop/SubmitAAR/{Id}")]
-public class SubmitAAR : EditablePageBase<AfterActionReport>
+public class SubmitAAR : EditablePageBase<Rhodius.Domain.AfterActionReport>
 {
     //Properties
     
@@ -51,7 +51,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         // null-conditional access.
         hop = await Api.Hop.Get(Id);
         var aar = await Api.Hop.GetAARForHop(Id);
-        aqo = aar;
+        model = aar;
         IsLoading = false;
     }
 
@@ -70,7 +70,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         
         // Save, alert and navigation run in sequence; if Save throws, no success alert is shown
         // and the page stays put.
-        await Api.AfterActionReport.Save(aqo);
+        await Api.AfterActionReport.Save(model);
         ShowAlert(AlertSuccess, "Item Saved", "After Action Report has been submitted");
         PageRoutes.Admin_Hop(NavigationManager, false, false);
     }
@@ -88,7 +88,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
     private void renderEditForm(RenderTreeBuilder builder)
     {
         builder.OpenComponent<ConditionalEditForm>(0);
-        builder.AddComponentParameter(1, "Model", aqo);
+        builder.AddComponentParameter(1, "Model", model);
         builder.AddComponentParameter(2, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
         builder.AddComponentParameter(3, "UseTabLoader", true);
         builder.AddComponentParameter(4, "IsLoading", IsLoading);
@@ -134,9 +134,9 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         builder.OpenComponent<HxInputTextArea>(0);
         builder.AddComponentParameter(1, "Label", "Notes");
         builder.AddComponentParameter(2, "Enabled", (bool?)!Disabled);
-        builder.AddComponentParameter(3, "Value", aqo.Notes);
-        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => aqo.Notes = value)));
-        builder.AddComponentParameter(5, "ValueExpression", (Expression<Func<string>>)(() => aqo.Notes));
+        builder.AddComponentParameter(3, "Value", model.Notes);
+        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => model.Notes = value)));
+        builder.AddComponentParameter(5, "ValueExpression", (Expression<Func<string>>)(() => model.Notes));
         builder.CloseComponent();
     }
 
@@ -147,7 +147,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         builder.AddComponentParameter(2, "Striped", (bool?)true);
         // The grid pages over the report's own nomination list, so edits in the cells change the
         // objects that Save sends.
-        builder.AddComponentParameter(3, "DataProvider", new GridDataProviderDelegate<HopPointNomination>(r => Grid.GetGridDataProvider2(aqo.Nominations, r)));
+        builder.AddComponentParameter(3, "DataProvider", new GridDataProviderDelegate<HopPointNomination>(r => Grid.GetGridDataProvider2(model.Nominations, r)));
         builder.AddComponentParameter(4, "Columns", (RenderFragment)renderNominationColumns);
         builder.CloseComponent();
     }
@@ -168,7 +168,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
             content.AddContent(0, "Points ( Total: ");
             // The total is recomputed on each header render, so it follows edited points once the
             // grid re-renders; an empty list totals 0.
-            content.AddContent(1, aqo.Nominations.Sum(f => f.Points));
+            content.AddContent(1, model.Nominations.Sum(f => f.Points));
             content.AddContent(2, " )");
         }));
         builder.CloseComponent();
