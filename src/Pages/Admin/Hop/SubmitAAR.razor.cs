@@ -21,7 +21,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop;
 /// </summary>
 [Authorize(Roles = "Recruitment")]
 [Route("/Admin/Hop/SubmitAAR/{Id}")]
-public class SubmitAAR : EditablePageBase<AfterActionReport>
+public class SubmitAAR : EditablePageBase<Rhodius.Domain.AfterActionReport>
 {
     //Properties
     
@@ -51,7 +51,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         // null-conditional access.
         hop = await Api.Hop.Get(Id);
         var aar = await Api.Hop.GetAARForHop(Id);
-        aqo = aar;
+        model = aar;
         IsLoading = false;
     }
 
@@ -70,7 +70,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         
         // Save, alert and navigation run in sequence; if Save throws, no success alert is shown
         // and the page stays put.
-        await Api.AfterActionReport.Save(aqo);
+        await Api.AfterActionReport.Save(model);
         ShowAlert(AlertSuccess, "Item Saved", "After Action Report has been submitted");
         PageRoutes.Admin_Hop(NavigationManager, false, false);
     }
@@ -88,7 +88,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
     private void renderEditForm(RenderTreeBuilder builder)
     {
         builder.OpenComponent<ConditionalEditForm>(0);
-        builder.AddComponentParameter(1, "Model", aqo);
+        builder.AddComponentParameter(1, "Model", model);
         builder.AddComponentParameter(2, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
         builder.AddComponentParameter(3, "UseTabLoader", true);
         builder.AddComponentParameter(4, "IsLoading", IsLoading);
@@ -134,9 +134,9 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         builder.OpenComponent<HxInputTextArea>(0);
         builder.AddComponentParameter(1, "Label", "Notes");
         builder.AddComponentParameter(2, "Enabled", (bool?)!Disabled);
-        builder.AddComponentParameter(3, "Value", aqo.Notes);
-        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => aqo.Notes = value)));
-        builder.AddComponentParameter(5, "ValueExpression", (Expression<Func<string>>)(() => aqo.Notes));
+        builder.AddComponentParameter(3, "Value", model.Notes);
+        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<string>(this, (Action<string>)(value => model.Notes = value)));
+        builder.AddComponentParameter(5, "ValueExpression", (Expression<Func<string>>)(() => model.Notes));
         builder.CloseComponent();
     }
 
@@ -147,7 +147,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
         builder.AddComponentParameter(2, "Striped", (bool?)true);
         // The grid pages over the report's own nomination list, so edits in the cells change the
         // objects that Save sends.
-        builder.AddComponentParameter(3, "DataProvider", new GridDataProviderDelegate<HopPointNomination>(r => Grid.GetGridDataProvider2(aqo.Nominations, r)));
+        builder.AddComponentParameter(3, "DataProvider", new GridDataProviderDelegate<HopPointNomination>(r => Grid.GetGridDataProvider2(model.Nominations, r)));
         builder.AddComponentParameter(4, "Columns", (RenderFragment)renderNominationColumns);
         builder.CloseComponent();
     }
@@ -168,7 +168,7 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
             content.AddContent(0, "Points ( Total: ");
             // The total is recomputed on each header render, so it follows edited points once the
             // grid re-renders; an empty list totals 0.
-            content.AddContent(1, aqo.Nominations.Sum(f => f.Points));
+            content.AddContent(1, model.Nominations.Sum(f => f.Points));
             content.AddContent(2, " )");
         }));
         builder.CloseComponent();
@@ -192,24 +192,24 @@ public class SubmitAAR : EditablePageBase<AfterActionReport>
 
     private void renderAwardAssignment(RenderTreeBuilder builder, HopPointNomination n)
     {
-        builder.OpenComponent<PopupSingleAssignmentContainer<Award>>(0);
+        builder.OpenComponent<PopupSingleAssignmentContainer<Rhodius.Domain.Award>>(0);
         builder.AddComponentParameter(1, "DisplayName", "Award");
         // Both the text and display lambdas read Item.Name, so they rely on the assigned reference
         // having its item loaded.
-        builder.AddComponentParameter(2, "TextExpression", new Func<Ref<Award>, string>(e => e.Item.Name));
+        builder.AddComponentParameter(2, "TextExpression", new Func<Ref<Rhodius.Domain.Award>, string>(e => e.Item.Name));
         builder.AddComponentParameter(3, "IsReadOnly", Disabled);
-        builder.AddComponentParameter(4, "GetSingleValue", new Func<string, Task<Award>>(s => Api.Award.Get(s)));
+        builder.AddComponentParameter(4, "GetSingleValue", new Func<string, Task<Rhodius.Domain.Award>>(s => Api.Award.Get(s)));
         // Award choices are fetched page by page using the popup's page number, filter text and
         // page size.
-        builder.AddComponentParameter(5, "GetPossibleValues", new Func<FENRADEX.MainWebsite.Web.Shared.PagedResponseParameters, Task<GoLive.Blazor.Controls.PagedResponse<Award>>>(async para => await Api.Award.GetPaged(para.CurrentPage, para.FilterText, para.PageSize)));
+        builder.AddComponentParameter(5, "GetPossibleValues", new Func<FENRADEX.MainWebsite.Web.Shared.PagedResponseParameters, Task<GoLive.Blazor.Controls.PagedResponse<Rhodius.Domain.Award>>>(async para => await Api.Award.GetPaged(para.CurrentPage, para.FilterText, para.PageSize)));
         builder.AddComponentParameter(6, "UnassignedDisplay", "(None)");
         builder.AddComponentParameter(7, "AssignedUnknownDisplay", "(Assigned)");
         builder.AddComponentParameter(8, "Value", n.Award);
         // Replaces the nomination's award reference directly; the "(None)" display covers
         // nominations with no award.
-        builder.AddComponentParameter(9, "ValueChanged", EventCallback.Factory.Create<Ref<Award>>(this, (Action<Ref<Award>>)(value => n.Award = value)));
-        builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<Ref<Award>>>)(() => n.Award));
-        builder.AddComponentParameter(11, "DisplayContent", (RenderFragment<Ref<Award>>)(mainContext => content => content.AddContent(0, mainContext.Item.Name)));
+        builder.AddComponentParameter(9, "ValueChanged", EventCallback.Factory.Create<Ref<Rhodius.Domain.Award>>(this, (Action<Ref<Rhodius.Domain.Award>>)(value => n.Award = value)));
+        builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<Ref<Rhodius.Domain.Award>>>)(() => n.Award));
+        builder.AddComponentParameter(11, "DisplayContent", (RenderFragment<Ref<Rhodius.Domain.Award>>)(mainContext => content => content.AddContent(0, mainContext.Item.Name)));
         builder.CloseComponent();
     }
 }
