@@ -28,8 +28,8 @@ public partial class Form : EditablePageBase<FENRADEX.Rhodius.Domain.FleetShip>
 		// The switch lists only three states; any other value throws at render.
 		return State switch
 		{
-			ViewState.View => $"Viewing Fleet ship \"{Item?.ShipName}\"",
-			ViewState.Edit => $"Editing Fleet ship \"{Item?.ShipName}\"",
+			ViewState.View => $"Viewing Fleet ship \"{model?.ShipName}\"",
+			ViewState.Edit => $"Editing Fleet ship \"{model?.ShipName}\"",
 			ViewState.Add => $"Adding Fleet ship",
 		};
 	}
@@ -38,7 +38,7 @@ public partial class Form : EditablePageBase<FENRADEX.Rhodius.Domain.FleetShip>
 	protected override async Task loadItem()
 	{
 		IsLoading = true;
-		Item = await Api.FleetShip.Get(Id);
+		model = await Api.FleetShip.Get(Id);
 		// Cleared only after Get succeeds; a failing call leaves the loader showing.
 		IsLoading = false;
 		StateHasChanged();
@@ -46,7 +46,7 @@ public partial class Form : EditablePageBase<FENRADEX.Rhodius.Domain.FleetShip>
 
 	private async Task HandleValidSubmit()
 	{
-		await Api.FleetShip.Save(Item);
+		await Api.FleetShip.Save(model);
 
 		ShowAlert(AlertSuccess, "Item Saved", "Saved");
 

@@ -26,6 +26,11 @@ public class Ref<T> where T : Entity
 
     public string Type => typeof(T).Name;
 
+    /// <summary>Two references are equal when they point at the same record (the pickers rebuild them from the id).</summary>
+    public override bool Equals(object? obj) => obj is Ref<T> other && other.Id == Id;
+
+    public override int GetHashCode() => Id?.GetHashCode() ?? 0;
+
     [return: NotNullIfNotNull(nameof(item))]
     public static implicit operator Ref<T>?(T? item) => item is null ? null : new Ref<T>(item);
 }

@@ -1,7 +1,6 @@
 using GoLive.Blazor.Controls;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
-using FENRADEX.MainWebsite.Web.Client.Api;
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using Microsoft.AspNetCore.Authorization;

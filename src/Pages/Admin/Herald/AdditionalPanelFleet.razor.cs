@@ -1,14 +1,10 @@
 using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
-using FENRADEX.MainWebsite.Web.Client.Support;
 using FENRADEX.MainWebsite.Web.Shared.DTO;
-using FENRADEX.MainWebsite.Web.Shared.Models;
-using FENRADEX.Rhodius.WebAPI.Client;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Http.Extensions;
 using GoLive.Blazor.Controls.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;

@@ -2,10 +2,8 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.MainWebsite.Web.Client.Services;
 using FENRADEX.Rhodius.Domain.Discord;
 using GoLive.Blazor.Controls;
-using GoLive.Blazor.Controls.Grid;
 using GoLive.Blazor.Controls.Forms;
 using GoLive.Saturn.Data.Abstractions;
-using GoLive.Blazor.Controls.Helpers;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
@@ -14,7 +12,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
-using GoLive.Blazor.Controls.Enums;
 
 namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Herald;
 /// <summary>
