@@ -22,8 +22,6 @@ public static class Hops
     public static void MapHops(this WebApplication app)
     {
         app.MapCrud<Hop>("Hop", Recruitment, Recruitment, l => l.OrderByDescending(h => h.HopDateTime), skip: ["Save", "Add", "Update", "Delete"]);
-        // The hop pickers (commanders, attendees) read the members; the heralds area owns the rest of Herald/*.
-        app.MapCrud<DiscordUser>("Herald", Recruitment, Recruitment, skip: ["Save", "Add", "Update", "Delete"]);
         app.MapCrud<AfterActionReport>("AfterActionReport", Recruitment, Recruitment, skip: ["GetPaged", "Save", "Add", "Update"]);
 
         var hop = app.MapGroup("/api/Hop");
