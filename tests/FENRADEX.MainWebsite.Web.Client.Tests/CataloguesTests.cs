@@ -12,18 +12,6 @@ namespace FENRADEX.MainWebsite.Web.Client.Tests;
 
 public class CataloguesTests : SiteContext
 {
-    private IRenderedComponent<Routes> site = null!;
-
-    private void Go(string path)
-    {
-        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
-        site ??= Render<Routes>();
-    }
-
-    /// <summary>Puts another user's token on the API calls (bunit's auth state keeps the admin, whose roles include the member's).</summary>
-    private async Task Bearer(string code) => Http.DefaultRequestHeaders.Authorization =
-        new("Bearer", (await Http.GetFromJsonAsync<JsonElement>($"/api/signin-discord?code={code}")).GetProperty("token").GetString());
-
     private void Wait(Action assertion) => site.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
 
     private void Click(Func<IElement> button) => site.InvokeAsync(() => button().Click()).Wait();

@@ -35,9 +35,6 @@ public class DossierTests : SiteContext
     private void Go<T>(IRenderedComponent<T> page, Func<AngleSharp.Dom.IElement> button, string to) where T : IComponent =>
         page.WaitForAssertion(() => { if (!Navigation.Uri.EndsWith(to)) button().Click(); Assert.EndsWith(to, Navigation.Uri); }, Wait);
 
-    private async Task Bearer(string code) => Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer",
-        (await Http.GetFromJsonAsync<JsonElement>($"/api/signin-discord?code={code}")).GetProperty("token").GetString());
-
     [Fact]
     public async Task An_eligible_member_reads_the_dossier_and_applies_for_promotion()
     {

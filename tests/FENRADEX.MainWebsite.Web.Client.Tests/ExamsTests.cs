@@ -12,18 +12,6 @@ namespace FENRADEX.MainWebsite.Web.Client.Tests;
 
 public class ExamsTests : SiteContext
 {
-    private IRenderedComponent<Routes> site = null!;
-
-    private void Go(string path)
-    {
-        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
-        site ??= Render<Routes>();
-    }
-
-    /// <summary>Puts another user's token on the API calls.</summary>
-    private async Task Bearer(string code) => Http.DefaultRequestHeaders.Authorization =
-        new("Bearer", (await Http.GetFromJsonAsync<JsonElement>($"/api/signin-discord?code={code}")).GetProperty("token").GetString());
-
     private void Wait(Action assertion) => site.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
 
     /// <summary>Waits for the element, then acts on it on the renderer's thread, so no render in flight swaps its handlers.</summary>

@@ -16,17 +16,6 @@ namespace FENRADEX.MainWebsite.Web.Client.Tests;
 [Collection(nameof(HopsTests))]
 public class HopsTests : SiteContext
 {
-    private IRenderedComponent<Routes> site = null!;
-
-    private void Go(string path)
-    {
-        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
-        site ??= Render<Routes>();
-    }
-
-    private async Task Bearer(string code) => Http.DefaultRequestHeaders.Authorization =
-        new("Bearer", (await Http.GetFromJsonAsync<JsonElement>($"/api/signin-discord?code={code}")).GetProperty("token").GetString());
-
     private void Wait(Action assertion) => site.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
 
     private IElement Row(string text) => site.FindAll("tbody tr").Last(r => r.TextContent.Contains(text));

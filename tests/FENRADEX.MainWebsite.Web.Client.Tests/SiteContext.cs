@@ -11,6 +11,7 @@ using GoLive.Blazor.Controls.Alerting;
 using GoLive.Blazor.Controls.Breadcrumb;
 using Havit.Blazor.Components.Web;
 using Ljbc1994.Blazor.IntersectionObserver;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
@@ -59,12 +60,27 @@ public abstract class SiteContext : BunitContext
     /// <summary>Signs in with one of the stand-in's codes: the bearer goes on the HttpClient, and the roles on bunit's auth state.</summary>
     protected async Task SignIn(string code, params string[] roles)
     {
-        var login = await Http.GetFromJsonAsync<LoginRequest>($"/api/signin-discord?code={code}");
-        Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", login!.Token);
+        await Bearer(code);
         var auth = AddAuthorization();
         auth.SetAuthorized(code);
         auth.SetRoles(roles);
         auth.SetClaims(new System.Security.Claims.Claim("sub", UserId(code)));
+    }
+
+    /// <summary>Puts a user's token on the API calls, leaving bunit's auth state as it is.</summary>
+    protected async Task Bearer(string code)
+    {
+        var login = await Http.GetFromJsonAsync<LoginRequest>($"/api/signin-discord?code={code}");
+        Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", login!.Token);
+    }
+
+    /// <summary>The whole site, as the client's router renders it; rendered on the first navigation.</summary>
+    protected IRenderedComponent<Routes> site = null!;
+
+    protected void Go(string path)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
+        site ??= Render<Routes>();
     }
 
     protected static string UserId(string code) => code switch
