@@ -20,8 +20,10 @@ public class CataloguesTests : SiteContext
 
     private void Fill(params (string Field, string Value)[] fields)
     {
-        foreach (var (field, value) in fields) site.Find($"[name='model.{field}']").Change(value);
+        foreach (var (field, value) in fields) site.InvokeAsync(() => site.Find($"[name='model.{field}']").Change(value)).Wait();
     }
+
+    private void Submit() => site.InvokeAsync(() => site.Find("form").Submit()).Wait();
 
     /// <summary>From the list: + and the form, a Save, then the list shows the new row.</summary>
     private void Add(string title, string name, params (string, string)[] fields)
@@ -29,7 +31,7 @@ public class CataloguesTests : SiteContext
         Wait(() => site.Find("button[title='Add New']").Click());
         Wait(() => Assert.Contains(title, site.Find("h4").TextContent));
         Fill(fields);
-        site.Find("form").Submit();
+        Submit();
         Wait(() => Row(name));
     }
 
@@ -77,7 +79,7 @@ public class CataloguesTests : SiteContext
 
         Open("Test Medal", "Edit", "Editing Award \"Test Medal\"");
         Fill(("Points", "7"));
-        site.Find("form").Submit();
+        Submit();
         Wait(() => Assert.Contains("7", Row("Test Medal").TextContent));
 
         Open("Test Medal", "View", "Viewing Award \"Test Medal\"");
@@ -102,7 +104,7 @@ public class CataloguesTests : SiteContext
 
         Open("Training", "Edit", "Editing Hop type \"Training\"");
         Fill(("Name", "Training run"));
-        site.Find("form").Submit();
+        Submit();
         Wait(() => Row("Training run"));
         Open("Training run", "View", "Viewing Hop type \"Training run\"");
         Assert.Empty(site.FindAll("button[type='submit']"));
@@ -128,7 +130,7 @@ public class CataloguesTests : SiteContext
         // The picker's own list of exams is the exams area's; its chosen value goes to the form as the picker sets it.
         var picker = site.FindComponent<PopupAssignmentContainer<Exam>>();
         await site.InvokeAsync(() => picker.Instance.ValueChanged.InvokeAsync([new Ref<Exam>(exam.Id)]));
-        site.Find("form").Submit();
+        Submit();
 
         Wait(() => Assert.Equal(["99", "100"], site.FindAll("tbody tr").Select(r => r.Children[0].TextContent)));
         Open("Test Rank", "Edit", "Editing Rank \"Test Rank\"");
@@ -150,7 +152,7 @@ public class CataloguesTests : SiteContext
         Assert.Equal(("96", "0", "1"), (site.Find("[name='model.SCU']").GetAttribute("value"),
             site.Find("[name='model.Mining']").GetAttribute("value"), site.Find("[name='model.Stealth']").GetAttribute("value")));
         Fill(("Role", "Hauling"));
-        site.Find("form").Submit();
+        Submit();
         Wait(() => Assert.Contains("Hauling", Row("Test Hauler").TextContent));
         Open("Test Hauler", "View", "Viewing Ship \"Test Hauler\"");
         Assert.Empty(site.FindAll("button[type='submit']"));
