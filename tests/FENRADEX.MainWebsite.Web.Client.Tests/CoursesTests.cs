@@ -24,6 +24,9 @@ public class CoursesTests : SiteContext
         await component.InvokeAsync(() => find().Click());
     }
 
+    private static Task Type<T>(IRenderedComponent<T> component, Func<IElement> find, string value) where T : IComponent =>
+        component.InvokeAsync(() => find().Change(value));
+
     private static Task Answer(IRenderedComponent<HxMessageBoxHost> host, string text) => Press(host, () => Button(host, text));
 
     private static string[] Segments(IRenderedComponent<CourseForm> form) =>
@@ -44,24 +47,26 @@ public class CoursesTests : SiteContext
     {
         await SignIn("admin", "Herald", "Recruitment");
         var form = AddForm();
-        form.FindAll("form input")[0].Change("Test Course");
+        await Type(form, () => form.FindAll("form input")[0], "Test Course");
         foreach (var (row, title) in new[] { (0, "Intro"), (1, "Flight basics") })
         {
             await Press(form, () => form.FindAll("table")[0].QuerySelectorAll("tbody tr")[row].QuerySelector("button[title=Edit]")!);
-            form.WaitForAssertion(() => Assert.Equal(2, form.FindAll(".modal input").Count), Wait);
-            form.FindAll(".modal input")[0].Change(title);
-            form.FindAll(".modal input")[1].Change("https://video.example/" + row);
-            form.Find(".modal textarea").Change("About " + title);
-            Button(form, "Close", ".modal").Click();
+            form.WaitForAssertion(() => Assert.Equal("Newly added segment", form.FindAll(".modal input")[0].GetAttribute("value")), Wait);
+            await Type(form, () => form.FindAll(".modal input")[0], title);
+            await Type(form, () => form.FindAll(".modal input")[1], "https://video.example/" + row);
+            await Type(form, () => form.Find(".modal textarea"), "About " + title);
+            await Press(form, () => Button(form, "Close", ".modal"));
+            form.WaitForAssertion(() => Assert.Empty(form.FindAll(".modal input")), Wait);
         }
         await Press(form, () => form.FindAll("table")[0].QuerySelectorAll("tbody tr")[1].QuerySelector("button")!);
         form.WaitForAssertion(() => Assert.Equal(["Flight basics", "Intro"], Segments(form)), Wait);
-        form.FindAll("form input")[3].Change("Further reading");
-        Button(form, "Add New Item").Click();
-        form.FindAll(".modal input")[0].Change("https://example.org/manual");
-        form.FindAll(".modal input")[1].Change("The manual");
-        Button(form, "Save", ".modal").Click();
-        form.Find("form").Submit();
+        await Type(form, () => form.FindAll("form input")[3], "Further reading");
+        await Press(form, () => Button(form, "Add New Item"));
+        form.WaitForAssertion(() => Assert.Equal(2, form.FindAll(".modal input").Count), Wait);
+        await Type(form, () => form.FindAll(".modal input")[0], "https://example.org/manual");
+        await Type(form, () => form.FindAll(".modal input")[1], "The manual");
+        await Press(form, () => Button(form, "Save", ".modal"));
+        await form.InvokeAsync(() => form.Find("form").Submit());
         form.WaitForAssertion(() => Assert.EndsWith("/Admin/Course", Services.GetRequiredService<NavigationManager>().Uri), Wait);
 
         var list = Render<Pages.Admin.Courses.Index>();
