@@ -1,4 +1,3 @@
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Bunit;
@@ -20,7 +19,7 @@ public class ApplicationsTests : SiteContext
     /// <summary>The candidate applies through the API, answering every question.</summary>
     private async Task Applied()
     {
-        Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await Token("candidate"));
+        await Bearer("candidate");
         var input = await Api.Candidate.GetApplicationQuestions();
         input.Answers!.ForEach(a => a.Answer = a.Choices!.FirstOrDefault() ?? "yes");
         await Api.Candidate.SubmitApplication(input);
@@ -77,7 +76,7 @@ public class ApplicationsTests : SiteContext
     public async Task Recruiter_decides_an_application_and_overrides_a_failed_attempt()
     {
         await Applied();
-        Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await Token("admin"));
+        await Bearer("admin");
         var failed = (await Api.ExamAttempt.GetPaged()).Data.Single();
         failed.Decision = false;
         await Api.ExamAttempt.Save(failed);
@@ -114,7 +113,7 @@ public class ApplicationsTests : SiteContext
     {
         var candidate = await Token("candidate");
         await Applied();
-        Http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await Token("admin"));
+        await Bearer("admin");
         var application = (await Api.ExamAttempt.GetPaged()).Data.Single();
         application.Decision = true;
         await Api.ExamAttempt.Save(application);
