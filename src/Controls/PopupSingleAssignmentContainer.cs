@@ -190,8 +190,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 		public override Task SetParametersAsync(ParameterView parameters)
 		{
 			string key = "Value";
-			// A non-empty incoming Ref is replaced by a fresh Ref built from its Id and then
-			// dropped from the parameters, so base never assigns the parent's instance; populating
+			// A non-empty incoming Ref is replaced by a fresh Ref built from its Id, so the
+			// component never keeps the parent's instance; populating
 			// it from the cached page fills Item when the chosen record is on that page.
 			if (parameters.TryGetValue(key, out Ref<TItem> rc) && rc != null && !string.IsNullOrWhiteSpace(rc.Id))
 			{
@@ -200,11 +200,12 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 				{
 					CurrentValue.Populate(values?.Data);
 				}
-				// The dictionary copy is needed because ParameterView cannot have entries removed
-				// in place.
-				var d = parameters.ToDictionary() as Dictionary<string, object>;
-				d.Remove(key);
-				return base.SetParametersAsync(ParameterView.FromDictionary(d));
+				// The parameters are set as they came, so the form's cascaded EditContext arrives as
+				// a cascading value; Value then gets the fresh Ref back.
+				var fresh = Value;
+				parameters.SetParameterProperties(this);
+				Value = fresh;
+				return base.SetParametersAsync(ParameterView.Empty);
 			}
 			return base.SetParametersAsync(parameters);
 		}

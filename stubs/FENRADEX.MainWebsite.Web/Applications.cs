@@ -138,6 +138,10 @@ public static class Applications
 
     private static bool IsApplication(Store store, ExamAttempt attempt) => store.Get<Exam>(attempt.Exam?.Id)?.Name == ApplicationExamName;
 
+    /// <summary>Whether an application of the user's was accepted, which made them a Herald.</summary>
+    public static bool Accepted(Store store, string userId) =>
+        store.All<ExamAttempt>().Any(a => a.User?.Id == userId && a.Decision == true && IsApplication(store, a));
+
     private static ExamAttempt? Latest(Store store, string? userId) =>
         store.All<ExamAttempt>().Where(a => a.User?.Id == userId && IsApplication(store, a)).MaxBy(a => a.TakenOn);
 

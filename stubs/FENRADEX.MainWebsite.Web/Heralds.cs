@@ -41,12 +41,16 @@ public static class Heralds
                 return store.Out(user);
             }
         });
-        // Discord is the settings file here: its users are read again, keeping their points and ranks.
+        // Discord is the settings file here: its users and roles are read again, keeping their points and ranks,
+        // and the Herald role of an accepted application.
         herald.MapGet("RefreshDiscord", (Accounts accounts, Store store) =>
         {
             lock (store.Sync)
                 foreach (var user in accounts.Users())
+                {
                     store.Save(Accounts.ToDiscordUser(user, store.Get<DiscordUser>(user.Id)));
+                    accounts.Roles[user.Id] = user.Roles.Concat(Applications.Accepted(store, user.Id) ? [Herald] : []).ToHashSet();
+                }
             return Results.Ok();
         });
         herald.MapGet("VisitAlternativeSite1", (HttpRequest request) =>

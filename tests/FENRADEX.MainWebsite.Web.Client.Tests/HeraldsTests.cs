@@ -53,6 +53,24 @@ public class HeraldsTests : SiteContext
     }
 
     [Fact]
+    public async Task Admin_clears_a_loaded_rank_and_saves_the_member_without_one()
+    {
+        await SignIn("admin", "Herald", "Recruitment");
+        var rank = Server.Services.GetRequiredService<Store>().Save(new Rank { Name = "Sergeant", TotalPointsRequired = 100 });
+        await Api.Herald.Save(new DiscordUser { Id = UserId("member"), Rank = new(rank.Id) });
+        var navigation = Services.GetRequiredService<NavigationManager>();
+        navigation.NavigateTo($"/Admin/Herald/Edit/{UserId("member")}");
+        var site = Render<Routes>();
+
+        site.WaitForAssertion(() => Assert.Contains("(Assigned)", site.Markup), Wait);
+        Button(site, "Clear").Click();
+        site.WaitForAssertion(() => Assert.Contains("(None Assigned)", site.Markup), Wait);
+        site.Find("form").Submit();
+        site.WaitForAssertion(() => Assert.Equal("http://localhost/Admin/Herald", navigation.Uri), Wait);
+        Assert.Null((await Api.Herald.Get(UserId("member"))).Rank);
+    }
+
+    [Fact]
     public async Task Member_adds_renames_views_and_deletes_a_fleet_ship()
     {
         await SignIn("admin", "Herald", "Recruitment");
