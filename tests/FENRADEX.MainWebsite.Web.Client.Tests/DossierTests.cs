@@ -96,8 +96,9 @@ public class DossierTests : SiteContext
 
         Go(list, () => list.Find("button[title=Edit]"), $"/Admin/PromotionPacket/Edit/{id}");
         var edit = Render<Pages.Admin.Promotion.Form>(p => p.Add(x => x.Id, id));
-        edit.WaitForElement("select", Wait).Change("0");
-        edit.Find("input[name='model.DecisionExplanation']").Change("Well earned");
+        edit.WaitForElement("select", Wait);
+        await edit.InvokeAsync(() => edit.Find("select").Change("0"));
+        await edit.InvokeAsync(() => edit.Find("input[name='model.DecisionExplanation']").Change("Well earned"));
         edit.Find("form").Submit();
         edit.WaitForAssertion(() => Assert.EndsWith("/Admin/PromotionPacket", Navigation.Uri), Wait);
 

@@ -37,7 +37,7 @@ public class HeraldsTests : SiteContext
         site.WaitForAssertion(() => Assert.Equal("Morgan Member", site.FindAll("tbody tr").Single().Children[0].TextContent), Wait);
         site.Find("button[title=Edit]").Click();
         site.WaitForAssertion(() => Assert.Contains("(Assigned)", site.Markup), Wait);
-        Input(site, "Points").Change("150");
+        await site.InvokeAsync(() => Input(site, "Points").Change("150"));
         site.Find("form").Submit();
         site.WaitForAssertion(() => Assert.Equal("http://localhost/Admin/Herald", navigation.Uri), Wait);
         var saved = await Api.Herald.Get(UserId("member"));
@@ -63,7 +63,7 @@ public class HeraldsTests : SiteContext
         var site = Render<Routes>();
 
         site.WaitForAssertion(() => Assert.Contains("(Assigned)", site.Markup), Wait);
-        Button(site, "Clear").Click();
+        await site.InvokeAsync(() => Button(site, "Clear").Click());
         site.WaitForAssertion(() => Assert.Contains("(None Assigned)", site.Markup), Wait);
         site.Find("form").Submit();
         site.WaitForAssertion(() => Assert.Equal("http://localhost/Admin/Herald", navigation.Uri), Wait);
