@@ -6,10 +6,10 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 {
     public class AutoRefreshingRadzenDataGrid<T> : RadzenDataGrid<T>
     {
-        protected override Task OnParametersSetAsync()
+        protected override async Task OnParametersSetAsync()
         {
-            Reload();
-            return base.OnParametersSetAsync();
+            await Reload();
+            await base.OnParametersSetAsync();
         }
     }
 }

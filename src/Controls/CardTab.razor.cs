@@ -66,7 +66,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
                 __builder2.CloseElement();
                 __builder2.AddMarkupContent(25, "\r\n\r\n        ");
                 __builder2.OpenElement(26, "div");
-                __builder2.AddAttribute(27, "class", "card-body tab-content p-o");
+                __builder2.AddAttribute(27, "class", "card-body tab-content p-0");
                 // The loading and error overlays are independent and can both show together.
                 if (ShowLoading)
                 {

@@ -8,7 +8,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
     /// Submit button that stays disabled until the cascaded EditContext validates; with no
     /// EditContext it is always enabled.
     /// </summary>
-    public class ConditionalSubmitButton : ComponentBase
+    public class ConditionalSubmitButton : ComponentBase, IDisposable
     {
         [Parameter]
         public RenderFragment ChildContent { get; set; }
@@ -38,12 +38,23 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 
         /// <summary>
         /// Calling Validate here runs every validator for the whole form on each validation state
-        /// change, not just reading the current result.
+        /// change, not just reading the current result. Validate raises this event again, so the
+        /// handler is off while it runs.
         /// </summary>
         private void EditContextOnOnValidationStateChanged(object? sender, ValidationStateChangedEventArgs e)
         {
+            EditContext.OnValidationStateChanged -= EditContextOnOnValidationStateChanged;
             isValid = EditContext.Validate();
+            EditContext.OnValidationStateChanged += EditContextOnOnValidationStateChanged;
             StateHasChanged();
+        }
+
+        public void Dispose()
+        {
+            if (EditContext is not null)
+            {
+                EditContext.OnValidationStateChanged -= EditContextOnOnValidationStateChanged;
+            }
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -67,7 +67,7 @@ public partial class Dictionary : InputBase<List<KeyValuePair<string, string>>>
     }
 
     /// <summary>
-    /// Unlike edit and delete, adding does not notify the edit context.
+    /// Like edit and delete, adding notifies the edit context.
     /// </summary>
     private async Task HandleAddNewItem(MouseEventArgs obj)
     {
@@ -76,6 +76,7 @@ public partial class Dictionary : InputBase<List<KeyValuePair<string, string>>>
         if (r.Successful)
         {
             Value.Add(r.Value);
+            NotifyValueChanged();
         }
     }
 }

@@ -121,7 +121,7 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
 	private string ItemRowCssClassSelector(TItem arg)
     {
         // Compares against Value, while the assign buttons compare against CurrentValue; both
-        // point to the same list, because the buttons change it in place.
+        // point to the same list, because CurrentValue reads Value.
         if(Value.Select(e => e.Id).Contains(arg.Id)) {
             return "bg-success";
         }
@@ -133,10 +133,11 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
     void update()
     {
         // Marshals onto the renderer's context because loadData can be raised outside a component
-        // event, where StateHasChanged cannot be called directly.
+        // event, where StateHasChanged cannot be called directly; a failed fetch is handed to the
+        // renderer as this component's error.
         InvokeAsync(async () => 
         {
-            await refresh();
+            try { await refresh(); } catch (Exception e) { await DispatchExceptionAsync(e); }
         });
     }
 
@@ -282,10 +283,9 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
 							cell.AddComponentParameter(24, "CssClass", "m-1");
 							cell.AddComponentParameter(25, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
 							{
-								// Changes the list in place instead of assigning CurrentValue, so
-								// no value-changed notification or validation runs until the value
-								// is replaced.
-								CurrentValue.RemoveAll(f => f.Id == item.Id);
+								// Assigns a new list to CurrentValue, so the form is told of the
+								// change.
+								CurrentValue = CurrentValue.Where(f => f.Id != item.Id).ToList();
 							}));
 							cell.CloseComponent();
 						}
@@ -299,8 +299,9 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
 							cell.AddComponentParameter(31, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
 							{
 								// Adds the item itself as a reference, which depends on an
-								// implicit conversion from TItem to Ref.
-								CurrentValue.Add(item);
+								// implicit conversion from TItem to Ref; a new list, so the form is
+								// told of the change.
+								CurrentValue = [.. CurrentValue, item];
 							}));
 							cell.CloseComponent();
 						}

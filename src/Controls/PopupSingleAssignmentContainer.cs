@@ -42,7 +42,8 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 				}
 				else if (Value.Item != null)
 				{
-					__builder.AddContent(1, DisplayContent(Value));
+					// Without a DisplayContent template the item shows as its TextExpression.
+					__builder.AddContent(1, DisplayContent != null ? DisplayContent(Value) : content => content.AddContent(0, TextExpression(Value)));
 				}
 				else
 				{
@@ -247,10 +248,12 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 		{
 			if (Value != null && !string.IsNullOrWhiteSpace(Value.Id))
 			{
-				// The loaded item replaces Value entirely; if the loader returns null, the field
-				// becomes unassigned.
+				// The loaded item replaces Value entirely, and the form is told; if the loader
+				// returns null, the field becomes unassigned.
 				var val = await GetSingleValue(Value.Id);
 				Value = val;
+				await ValueChanged.InvokeAsync(Value);
+				EditContext?.NotifyFieldChanged(FieldIdentifier);
 				StateHasChanged();
 			}
 		}
@@ -269,8 +272,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 		private void update()
 		{
 			// update may be invoked outside the renderer's sync context, so the fetch and
-			// re-render are marshalled through InvokeAsync; the task is deliberately not awaited.
-			_ = InvokeAsync(async () => { await refresh(); });
+			// re-render are marshalled through InvokeAsync; the task is deliberately not awaited,
+			// so a failed fetch is handed to the renderer as this component's error.
+			_ = InvokeAsync(async () => { try { await refresh(); } catch (Exception e) { await DispatchExceptionAsync(e); } });
 		}
 		private async Task refresh()
 		{

@@ -72,7 +72,7 @@ public partial class SingleAssignmentContainer<TItem> : InputBase<Ref<TItem>>
 
 		// A plain string passed as Value is treated as a record id and wrapped in a fresh
 		// reference, populated from the cached list if it has been loaded.
-		if (parameters.TryGetValue(valueName, out string id))
+		if (parameters.TryGetValue(valueName, out object value) && value is string id)
 		{
 			// We have a direct intervention with the Id
 
@@ -130,9 +130,11 @@ public partial class SingleAssignmentContainer<TItem> : InputBase<Ref<TItem>>
 			// We have a single populate hook, we use that to load the single entity
 			var loaded = await GetSingleValue(Value.Id);
 
-			// Assigns the loaded entity straight to Value, bypassing CurrentValue, so no change
-			// notification is raised.
+			// Assigns the loaded entity straight to Value, as CurrentValue would see the same Id
+			// and keep the old reference, then tells the form.
 			Value = loaded;
+			await ValueChanged.InvokeAsync(Value);
+			EditContext?.NotifyFieldChanged(FieldIdentifier);
 
 			this.StateHasChanged();
 		}

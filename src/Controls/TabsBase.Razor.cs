@@ -86,7 +86,7 @@ public abstract class TabsBase : ComponentBase
         // before jQuery shows it.
         await Task.Delay(1);
         
-        var item = await JSRuntime.InvokeAsync<IJSObjectReference>("$", $"#tab-{page.Id}");
+        await using var item = await JSRuntime.InvokeAsync<IJSObjectReference>("$", $"#tab-{page.Id}");
         
         await item.InvokeVoidAsync("tab", "show");
     }

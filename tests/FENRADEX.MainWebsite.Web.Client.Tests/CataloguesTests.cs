@@ -6,6 +6,7 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.Rhodius.Domain;
 using GoLive.Saturn.Data.Entities;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace FENRADEX.MainWebsite.Web.Client.Tests;
@@ -136,6 +137,11 @@ public class CataloguesTests : SiteContext
         Open("Test Rank", "Edit", "Editing Rank \"Test Rank\"");
         Wait(() => Assert.Contains("Basic Exam", site.Find("form tbody").TextContent));
         Assert.Equal("3", site.Find("[name='model.TotalHopsRequired']").GetAttribute("value"));
+        // Taking the exam off in the picker's popup tells the form.
+        Click(() => site.FindAll("form button").Single(b => b.TextContent == "Edit"));
+        Wait(() => Click(() => site.Find(".modal tbody button.btn-danger")));
+        var form = site.FindComponent<ConditionalEditForm>().Instance.EditContext!;
+        Wait(() => Assert.True(form.IsModified(new FieldIdentifier(form.Model, nameof(Rank.ExamsRequired)))));
 
         Go("/Admin/Rank");
         Delete("Test Rank");

@@ -1,10 +1,12 @@
 using AngleSharp.Dom;
 using Bunit;
+using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.Rhodius.Domain;
 using FENRADEX.Rhodius.Domain.Discord;
 using GoLive.Saturn.Data.Entities;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using CourseForm = FENRADEX.MainWebsite.Web.Client.Pages.Admin.Courses.Form;
 
@@ -66,6 +68,8 @@ public class CoursesTests : SiteContext
         await Type(form, () => form.FindAll(".modal input")[0], "https://example.org/manual");
         await Type(form, () => form.FindAll(".modal input")[1], "The manual");
         await Press(form, () => Button(form, "Save", ".modal"));
+        var context = form.FindComponent<ConditionalEditForm>().Instance.EditContext!;
+        form.WaitForAssertion(() => Assert.True(context.IsModified(new FieldIdentifier(context.Model, nameof(Course.Links)))), Wait);
         await form.InvokeAsync(() => form.Find("form").Submit());
         form.WaitForAssertion(() => Assert.EndsWith("/Admin/Course", Services.GetRequiredService<NavigationManager>().Uri), Wait);
 

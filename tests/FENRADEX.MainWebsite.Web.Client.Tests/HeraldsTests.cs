@@ -4,6 +4,7 @@ using FENRADEX.MainWebsite.Web.Client.Controls;
 using FENRADEX.Rhodius.Domain;
 using FENRADEX.Rhodius.Domain.Discord;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace FENRADEX.MainWebsite.Web.Client.Tests;
@@ -37,6 +38,11 @@ public class HeraldsTests : SiteContext
         site.WaitForAssertion(() => Assert.Equal("Morgan Member", site.FindAll("tbody tr").Single().Children[0].TextContent), Wait);
         site.Find("button[title=Edit]").Click();
         site.WaitForAssertion(() => Assert.Contains("(Assigned)", site.Markup), Wait);
+        // Show loads the rank, and the form is told of it.
+        await site.InvokeAsync(() => Button(site, "Show").ClickAsync(new()));
+        site.WaitForAssertion(() => Assert.Contains("Sergeant (100 points reqd)", site.Markup), Wait);
+        var form = site.FindComponent<ConditionalEditForm>().Instance.EditContext!;
+        Assert.True(form.IsModified(new FieldIdentifier(form.Model, nameof(DiscordUser.Rank))));
         await site.InvokeAsync(() => Input(site, "Points").Change("150"));
         site.Find("form").Submit();
         site.WaitForAssertion(() => Assert.Equal("http://localhost/Admin/Herald", navigation.Uri), Wait);
