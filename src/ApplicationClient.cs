@@ -46,12 +46,12 @@ namespace FENRADEX.MainWebsite.Web.Client
         #pragma warning restore 109
         #pragma warning disable 109 // SonarQube needs declaring new here.
         /// <summary>
-        /// The posted response is neither checked nor disposed, so a rejected submission completes
-        /// without error.
+        /// A rejected submission throws, so the caller does not take it as stored.
         /// </summary>
         public async System.Threading.Tasks.Task SubmitApplication(FENRADEX.MainWebsite.Web.Shared.ExamAttemptInput examAttempt, Microsoft.AspNetCore.Http.QueryString queryString = default, System.Threading.CancellationToken _token = default)
         {
-            await _client.PostAsJsonAsync($"/api/Application/SubmitApplication{queryString}", examAttempt, _token);
+            using System.Net.Http.HttpResponseMessage result = await _client.PostAsJsonAsync($"/api/Application/SubmitApplication{queryString}", examAttempt, _token);
+            result.EnsureSuccessStatusCode();
         }
         #pragma warning restore 109
         #pragma warning disable 109 // SonarQube needs declaring new here.
@@ -83,7 +83,7 @@ namespace FENRADEX.MainWebsite.Web.Client
         /// </summary>
         public async System.Threading.Tasks.Task DecideApplication(string Id, FENRADEX.MainWebsite.Web.Shared.DecideApplication applicationDecision, Microsoft.AspNetCore.Http.QueryString queryString = default, System.Threading.CancellationToken _token = default)
         {
-            await _client.PostAsJsonAsync($"/api/Application/DecideApplication/{Id}{queryString}", applicationDecision, _token);
+            using System.Net.Http.HttpResponseMessage result = await _client.PostAsJsonAsync($"/api/Application/DecideApplication/{Id}{queryString}", applicationDecision, _token);
         }
         #pragma warning restore 109
     }

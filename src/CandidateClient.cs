@@ -62,12 +62,12 @@ namespace FENRADEX.MainWebsite.Web.Client
         #pragma warning restore 109
         #pragma warning disable 109 // SonarQube needs declaring new here.
         /// <summary>
-        /// Posts to the candidate route, not the application route. The response status is ignored
-        /// and the response is not disposed.
+        /// Posts to the candidate route, not the application route. A rejected submission throws.
         /// </summary>
         public async System.Threading.Tasks.Task SubmitApplication(FENRADEX.MainWebsite.Web.Shared.ExamAttemptInput examAttempt, Microsoft.AspNetCore.Http.QueryString queryString = default, System.Threading.CancellationToken _token = default)
         {
-            await _client.PostAsJsonAsync($"/api/Candidate/SubmitApplication{queryString}", examAttempt, _token);
+            using System.Net.Http.HttpResponseMessage result = await _client.PostAsJsonAsync($"/api/Candidate/SubmitApplication{queryString}", examAttempt, _token);
+            result.EnsureSuccessStatusCode();
         }
         #pragma warning restore 109
     }

@@ -38,7 +38,7 @@ namespace FENRADEX.MainWebsite.Web.Client
         /// </summary>
         public async Task Delete(string Id, QueryString queryString = default, CancellationToken _token = default)
         {
-            await _client.PostAsJsonAsync($"/api/HopType/Delete/{Id}{queryString}", new { }, _token);
+            using HttpResponseMessage result = await _client.PostAsJsonAsync($"/api/HopType/Delete/{Id}{queryString}", new { }, _token);
         }
 
         /// <summary>

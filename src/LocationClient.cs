@@ -55,7 +55,7 @@ namespace FENRADEX.MainWebsite.Web.Client
       CancellationToken _token = default
       )
     {
-      await _client.PostAsJsonAsync(
+      using HttpResponseMessage result = await _client.PostAsJsonAsync(
         $"/api/Location/Delete/{Id}{queryString}",
         new { },
         _token

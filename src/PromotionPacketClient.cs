@@ -53,7 +53,7 @@ namespace FENRADEX.MainWebsite.Web.Client
     {
       // Delete is a POST with an empty object body. The response is not awaited for content or
       // status, so the caller cannot tell whether anything was removed.
-      await _client.PostAsJsonAsync(
+      using HttpResponseMessage result = await _client.PostAsJsonAsync(
         $"/api/PromotionPacket/Delete/{Id}{queryString}",
         new { },
         _token

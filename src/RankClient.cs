@@ -53,7 +53,7 @@ namespace FENRADEX.MainWebsite.Web.Client
       CancellationToken _token = default
       )
     {
-      await _client.PostAsJsonAsync(
+      using HttpResponseMessage result = await _client.PostAsJsonAsync(
         $"/api/Rank/Delete/{Id}{queryString}",
         new { },
         _token

@@ -40,7 +40,7 @@ namespace FENRADEX.MainWebsite.Web.Client
         {
             // Delete sends an empty JSON object as the body and never reads the response, so the
             // caller gets no record back.
-            await _client.PostAsJsonAsync($"/api/Ship/Delete/{Id}{queryString}", new object(), _token);
+            using var result = await _client.PostAsJsonAsync($"/api/Ship/Delete/{Id}{queryString}", new object(), _token);
         }
 
         /// <summary>

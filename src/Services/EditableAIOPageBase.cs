@@ -44,8 +44,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
                 await UpdateUI();
                 if (editForm != null && editForm.EditContext != null)
                 {
-                    // The handler is added on each ShowEdit call, so the same EditContext can
-                    // collect duplicate handlers.
+                    // The handler is taken off first, so repeated ShowEdit calls on the same
+                    // EditContext leave it attached once.
+                    editForm.EditContext.OnFieldChanged -= EditContextOnOnFieldChanged;
                     editForm.EditContext.OnFieldChanged += EditContextOnOnFieldChanged;
                 }
             }

@@ -60,22 +60,25 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
 
     protected T model = new();
     protected ICollection<Difference> differences { get; set; }
+    private EventHandler<FieldChangedEventArgs>? trackedChanges;
 
     /// <summary>
     /// Call this after the form has rendered, otherwise editForm is null and no changes are
-    /// tracked.
+    /// tracked. A later call replaces the handler of the one before.
     /// </summary>
     protected void TrackChanges(T item)
     {
         itemPrevious = JsonSerializer.Serialize(item);
         if (editForm != null && editForm.EditContext != null)
         {
-            editForm.EditContext.OnFieldChanged += (sender, args) =>
+            editForm.EditContext.OnFieldChanged -= trackedChanges;
+            trackedChanges = (sender, args) =>
             {
                 T? previous = JsonSerializer.Deserialize<T>(itemPrevious);
                 differences = DiffEngine.Diff(item, previous); ;
                 _ = UpdateUIAsync();
             };
+            editForm.EditContext.OnFieldChanged += trackedChanges;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace FENRADEX.MainWebsite.Web;
 
 public static class Dossier
 {
-    /// <summary>Shown as the current rank of a user who has none, and as the next rank above the top one; not a stored rank.</summary>
+    /// <summary>Shown as the current rank of a user who has none, and as the next rank above the top one in the promotion requirements; not a stored rank.</summary>
     private static Rank NoRank => new() { Name = "None" };
 
     public static void MapDossier(this WebApplication app)
@@ -26,7 +26,8 @@ public static class Dossier
             if (me.Rank?.Id == null) me.Rank = new Ref<Rank>(NoRank);
             return store.Out(new Shared.Dossier
             {
-                CurrentUser = me, NextRank = p.Requirements.NextRank,
+                // The dossier carries no next rank above the top one.
+                CurrentUser = me, NextRank = p.Requirements.NextRank.Id == null ? null : p.Requirements.NextRank,
                 HopsRequiredForNextRank = Math.Max(0, p.Requirements.HopsOutstanding),
                 PointsNeededForNextRank = Math.Max(0, p.Requirements.PointsOutstanding),
                 EligibleForPromotion = p.Requirements.Eligible, HasLatestPacket = p.Packets.Count > 0,

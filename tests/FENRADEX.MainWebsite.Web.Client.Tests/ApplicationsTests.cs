@@ -70,6 +70,16 @@ public class ApplicationsTests : SiteContext
             Assert.Contains("Submitted!", site.Markup);
             Assert.Contains("Your application is currently under review", site.Markup);
         }, Wait);
+
+        // A second application is refused while the first is under review.
+        Navigation.NavigateTo("/Apply");
+        site.WaitForAssertion(() => Assert.Equal(3, site.FindAll("form .card").Count), Wait);
+        await Change(site, "form input", "Casey");
+        await Change(site, "form textarea", "Still keen.");
+        await Change(site, "form select", "1");
+        site.Find("form").Submit();
+        site.WaitForAssertion(() => Assert.Contains("There appears to be an error with your application", site.Markup), Wait);
+        Assert.Equal("http://localhost/Apply", Navigation.Uri);
     }
 
     [Fact]

@@ -76,6 +76,19 @@ public class DossierTests : SiteContext
     }
 
     [Fact]
+    public async Task A_member_at_the_top_rank_reads_the_dossier_with_no_next_rank()
+    {
+        Seed(40);
+        var store = Server.Services.GetRequiredService<Store>();
+        store.Get<DiscordUser>(UserId("member"))!.Rank = new Ref<Rank>(store.All<Rank>().Single(r => r.Name == "Trooper").Id);
+        await SignIn("member", "Herald");
+
+        var dossier = Render<Pages.Dossier.Index>();
+        dossier.WaitForAssertion(() => Assert.Equal("Trooper", dossier.FindAll("label").First(l => l.TextContent == "Current Rank").NextElementSibling!.TextContent), Wait);
+        Assert.Equal("", dossier.FindAll("label").First(l => l.TextContent == "Next Rank").NextElementSibling!.TextContent);
+    }
+
+    [Fact]
     public async Task The_admin_grants_a_promotion_packet()
     {
         Seed(120);

@@ -52,9 +52,9 @@ public class Index : PageBase
 					__builder3.OpenComponent<Controls.Row>(15);
 					__builder3.AddComponentParameter(16, nameof(Controls.Row.Title), "Next Rank");
 					__builder3.AddAttribute(17, "ChildContent", (RenderFragment)((__builder4) => {
-						// This throws if NextRank is null, for example when the dossier carries no
-						// next rank.
-						__builder4.AddContent(18, item.NextRank.Name);
+						// NextRank is null when the dossier carries no next rank; the row is then
+						// left empty.
+						__builder4.AddContent(18, item.NextRank?.Name);
 					}
 					));
 					__builder3.CloseComponent();

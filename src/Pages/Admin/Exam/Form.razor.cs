@@ -227,12 +227,12 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
 
         /// <summary>
         /// Choices are identified by their text. The correct choice is cleared first, comparing
-        /// case-insensitively, so removing the option it points to does not leave it naming an
+        /// exactly as Remove does, so removing the option it points to does not leave it naming an
         /// option that no longer exists.
         /// </summary>
         private async Task deleteQuestionChoice(string itemValue)
         {
-            if (string.Equals(questionToEdit.CorrectChoice, itemValue, StringComparison.InvariantCultureIgnoreCase))
+            if (string.Equals(questionToEdit.CorrectChoice, itemValue))
                 questionToEdit.CorrectChoice = null;
             // List.Remove drops only the first exact match, so if the same text appears twice, one
             // copy stays.

@@ -73,10 +73,10 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             builder.OpenComponent<ValidationSummary>(21);
             builder.CloseComponent();
 
-            addTextInput(builder, 23, "User", Disabled, model.User.Item.DisplayName,
+            addTextInput(builder, 23, "User", false, model.User.Item.DisplayName,
                 value => model.User.Item.DisplayName = value,
                 () => model.User.Item.DisplayName);
-            addTextInput(builder, 30, "Exam", Disabled, model.Exam.Item.Name,
+            addTextInput(builder, 30, "Exam", false, model.Exam.Item.Name,
                 value => model.Exam.Item.Name = value,
                 () => model.Exam.Item.Name);
 
