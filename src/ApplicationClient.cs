@@ -39,7 +39,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             {
                 // The response is disposed only after the body has been fully read, because
                 // returning the awaited read inside the try keeps it alive until then.
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -71,7 +71,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }

@@ -33,7 +33,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -73,7 +73,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -95,7 +95,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -117,7 +117,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -138,7 +138,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }

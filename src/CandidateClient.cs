@@ -33,7 +33,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }
@@ -55,7 +55,7 @@ namespace FENRADEX.MainWebsite.Web.Client
             }
             finally
             {
-                if (result != null) ((System.IDisposable)result).Dispose();
+                if (result != null) result.Dispose();
             }
 
         }

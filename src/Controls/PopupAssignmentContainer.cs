@@ -316,7 +316,7 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
 				body.CloseComponent();
 
 				body.OpenComponent<Pager>(37);
-				body.AddComponentParameter(38, "Result", (PagedResponse)values);
+				body.AddComponentParameter(38, "Result", values);
 				// Setting the page or filter is assumed to trigger loadData, which refreshes
 				// values through update.
 				body.AddComponentParameter(39, "PageChanged", EventCallback.Factory.Create<int>(this, (int i) => { responseParameters.CurrentPage = i; }));

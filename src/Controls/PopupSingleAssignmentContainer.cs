@@ -190,11 +190,10 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 		}
 		public override Task SetParametersAsync(ParameterView parameters)
 		{
-			string key = "Value";
 			// A non-empty incoming Ref is replaced by a fresh Ref built from its Id, so the
 			// component never keeps the parent's instance; populating
 			// it from the cached page fills Item when the chosen record is on that page.
-			if (parameters.TryGetValue(key, out Ref<TItem> rc) && rc != null && !string.IsNullOrWhiteSpace(rc.Id))
+			if (parameters.TryGetValue(nameof(Value), out Ref<TItem> rc) && rc != null && !string.IsNullOrWhiteSpace(rc.Id))
 			{
 				CurrentValue = new(rc.Id);
 				if (values != null)
@@ -250,8 +249,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Controls
 			{
 				// The loaded item replaces Value entirely, and the form is told; if the loader
 				// returns null, the field becomes unassigned.
-				var val = await GetSingleValue(Value.Id);
-				Value = val;
+				Value = await GetSingleValue(Value.Id);
 				await ValueChanged.InvokeAsync(Value);
 				EditContext?.NotifyFieldChanged(FieldIdentifier);
 				StateHasChanged();

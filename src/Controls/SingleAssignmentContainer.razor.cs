@@ -127,12 +127,10 @@ public partial class SingleAssignmentContainer<TItem> : InputBase<Ref<TItem>>
 	{
 		if (Value != null && !string.IsNullOrWhiteSpace(Value.Id))
 		{
-			// We have a single populate hook, we use that to load the single entity
-			var loaded = await GetSingleValue(Value.Id);
-
+			// We have a single populate hook, we use that to load the single entity.
 			// Assigns the loaded entity straight to Value, as CurrentValue would see the same Id
 			// and keep the old reference, then tells the form.
-			Value = loaded;
+			Value = await GetSingleValue(Value.Id);
 			await ValueChanged.InvokeAsync(Value);
 			EditContext?.NotifyFieldChanged(FieldIdentifier);
 

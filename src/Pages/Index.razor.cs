@@ -142,11 +142,10 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages
             // stays null.
             if (stater.User.Claims.Any(e => e.Type == "discord.id") && !stater.User.IsInRole("Herald"))
             {
-                var result = await this.Api.Candidate.GetApplicationStatus();
                 // The status is assigned after the await. The candidate section therefore first
                 // renders with a null status, showing the apply link, and switches to the status
                 // text once the call completes and the component re-renders.
-                this.status = result;
+                this.status = await this.Api.Candidate.GetApplicationStatus();
             }
         }
 

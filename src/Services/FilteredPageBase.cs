@@ -88,8 +88,7 @@ public abstract  class FilteredPageBase : PageBase
     protected async Task loadState()
     {
         string key = this.GetType().FullName;
-        bool exist = await LocalStorage.ContainKeyAsync(key);
-        if (exist)
+        if (await LocalStorage.ContainKeyAsync(key))
         {
             FilteredPageSettings settings = await LocalStorage.GetItemAsync<FilteredPageSettings>(key);
             // Fields are assigned directly, so the flag only guards any setter calls.

@@ -25,8 +25,7 @@ public partial class Index : FilteredPageBase<Rhodius.Domain.Course>
 	public override async Task loadData()
 	{
 		await setState();
-		var d = await Api.Course.GetEligibleCourses();
-		items = d;
+		items = await Api.Course.GetEligibleCourses();
 		StateHasChanged();
 	}
 	

@@ -23,8 +23,7 @@ public partial class View : EditablePageBase<Rhodius.Domain.Course>
 	protected override async Task loadItem()
 	{
 		IsLoading = true;
-		Rhodius.Domain.Course? d = await Api.Course.Get(Id);
-		model = d;
+		model = await Api.Course.Get(Id);
 		IsLoading = false;
 		StateHasChanged();
 	}

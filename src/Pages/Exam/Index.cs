@@ -30,11 +30,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 		public override async Task loadData()
 		{
 			await setState();
-			var getExamsResponse = await Api.Exam.GetEligibleExams(default);
-			items = getExamsResponse;
+			items = await Api.Exam.GetEligibleExams(default);
 
-			var getPreviousExamsResponse = await Api.Exam.GetExamAttempts(default);
-			previousAttempts = getPreviousExamsResponse;
+			previousAttempts = await Api.Exam.GetExamAttempts(default);
 
 			StateHasChanged();
 		}

@@ -78,7 +78,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Exam
 								questionBuilder.AddComponentParameter(26, "LabelCssClass", "col-sm-2 pt-2");
 								questionBuilder.AddComponentParameter(27, "Label", "Answer");
 								questionBuilder.AddComponentParameter(28, "NullText", "(Select)");
-								questionBuilder.AddComponentParameter(29, "Data", (IEnumerable<string>)question.Choices);
+								questionBuilder.AddComponentParameter(29, "Data", question.Choices);
 								questionBuilder.AddComponentParameter(30, "data-style", "btn-highlight");
 								questionBuilder.AddComponentParameter(31, "required", "true");
 								questionBuilder.AddComponentParameter(32, "Value", question.Answer);

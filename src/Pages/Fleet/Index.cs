@@ -28,8 +28,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Fleet
 		public override async Task loadData()
 		{
 			await setState();
-			var getFleetResponse = await Api.FleetShip.GetFleet(default);
-			items = getFleetResponse;
+			items = await Api.FleetShip.GetFleet(default);
 			// Grid is null before the first render, so only an already rendered grid is asked to
 			// refresh.
 			if (Grid != null)

@@ -75,7 +75,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
                                 __builder6.AddComponentParameter(26, "CssClass", "float-right");
                                 __builder6.AddAttribute(27, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                     __builder7.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxButton>(28);
-                                    __builder7.AddComponentParameter(29, "Icon", (IconBase)BootstrapIcon.EyeFill);
+                                    __builder7.AddComponentParameter(29, "Icon", BootstrapIcon.EyeFill);
                                     __builder7.AddComponentParameter(30, "CssClass", "btn-primary btn-sm");
                                     // The lambda captures this row's item, so each button opens
                                     // its own operation.
@@ -95,8 +95,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 						if (upcomingHops != null)
 						{
                             __builder4.OpenComponent<global::FENRADEX.MainWebsite.Web.Client.Controls.Pager>(33);
-                            // The cast passes the non-generic paging view of the response.
-                            __builder4.AddComponentParameter(34, "Result", (PagedResponse)upcomingHops);
+                            __builder4.AddComponentParameter(34, "Result", upcomingHops);
                             // Both tabs write the same CurrentPage, and loadData fetches both
                             // lists with it. Moving to page 3 on one tab therefore also puts the
                             // other tab on page 3 at the next load.
@@ -130,7 +129,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
                                 __builder6.AddComponentParameter(57, "CssClass", "float-right");
                                 __builder6.AddAttribute(58, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder7) => {
                                     __builder7.OpenComponent<Havit.Blazor.Components.Web.Bootstrap.HxButton>(59);
-                                    __builder7.AddComponentParameter(60, "Icon", (IconBase)BootstrapIcon.EyeFill);
+                                    __builder7.AddComponentParameter(60, "Icon", BootstrapIcon.EyeFill);
                                     __builder7.AddComponentParameter(61, "CssClass", "btn-primary btn-sm");
                                     __builder7.AddComponentParameter(62, "OnClick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => PageRoutes.Hop_View(NavigationManager, item.Id, false, false)));
                                     __builder7.AddComponentParameter(63, "Tooltip", "View");
@@ -148,7 +147,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 						if (previousHops != null)
 						{
                             __builder4.OpenComponent<global::FENRADEX.MainWebsite.Web.Client.Controls.Pager>(64);
-                            __builder4.AddComponentParameter(65, "Result", (PagedResponse)previousHops);
+                            __builder4.AddComponentParameter(65, "Result", previousHops);
                             // Sets the same shared CurrentPage as the Upcoming pager.
                             __builder4.AddComponentParameter(66, "PageChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Int32>(this, i => Task.FromResult(CurrentPage = i)));
                             __builder4.AddComponentParameter(67, "NumberToShow", 5);

@@ -33,7 +33,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 				// renders by them. Keep them unique and unchanged between renders.
 				__builder2.OpenElement( 4, "div" );
 				__builder2.OpenComponent<AutoRefreshingHxGrid<Award>>( 5 );
-				__builder2.AddComponentParameter( 6, "Hover", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>( ( bool? )(true) ) );
+				__builder2.AddComponentParameter( 6, "Hover", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>( true ) );
 				// The grid's own request is ignored. The grid only ever shows the page already
 				// held in items, so filtering and paging are done by the API call in loadData, not
 				// by the grid.
@@ -68,14 +68,14 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 				if ( items != null )
 				{
 					__builder2.OpenComponent<Pager>( 21 );
-					__builder2.AddComponentParameter( 22, "Result", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<PagedResponse>( ( PagedResponse )(items) ) );
+					__builder2.AddComponentParameter( 22, "Result", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<PagedResponse>( items ) );
 					// The handler only assigns CurrentPage and returns a completed task. It does
 					// not call loadData itself.
 					__builder2.AddComponentParameter( 23, "PageChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int>>( Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>( this, ( Func<int, System.Threading.Tasks.Task> )( ( int i ) => Task.FromResult<int>(
 										 CurrentPage = i
 									 ) ) ) ) );
 					// This passes 5 as the pager's NumberToShow.
-					__builder2.AddComponentParameter( 24, "NumberToShow", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>( ( int )(5) ) );
+					__builder2.AddComponentParameter( 24, "NumberToShow", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>( 5 ) );
 					__builder2.CloseComponent();
 				}
 			} ) );

@@ -31,7 +31,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 			builder.AddAttribute( 3, "ChildContent", ( Microsoft.AspNetCore.Components.RenderFragment )( ( Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2 ) => {
 				__builder2.OpenElement( 4, "div" );
 				__builder2.OpenComponent<AutoRefreshingHxGrid<HopType>>( 5 );
-				__builder2.AddComponentParameter( 6, "Hover", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>( ( bool? )(true) ) );
+				__builder2.AddComponentParameter( 6, "Hover", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>( true ) );
 				// The request r is not used. The grid shows only the page already held in items,
 				// which loadData fetches with the current filter and page.
 				__builder2.AddComponentParameter( 7, "DataProvider", ( GridDataProviderDelegate<HopType> )( ( GridDataProviderRequest<HopType> r ) => FENRADEX.MainWebsite.Web.Client.Services.Grid.GetGridDataProvider2<HopType>( items ) ) );
@@ -60,13 +60,13 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Hop
 				if ( items != null )
 				{
 					__builder2.OpenComponent<Pager>( 17 );
-					__builder2.AddComponentParameter( 18, "Result", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<PagedResponse>( ( PagedResponse )(items) ) );
+					__builder2.AddComponentParameter( 18, "Result", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<PagedResponse>( items ) );
 					// The handler only stores the chosen page in CurrentPage. It does not fetch
 					// data itself.
 					__builder2.AddComponentParameter( 19, "PageChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<int>>( Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>( this, ( Func<int, System.Threading.Tasks.Task> )( ( int i ) => Task.FromResult<int>(
 										 CurrentPage = i
 									 ) ) ) ) );
-					__builder2.AddComponentParameter( 20, "NumberToShow", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>( ( int )(5) ) );
+					__builder2.AddComponentParameter( 20, "NumberToShow", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>( 5 ) );
 					__builder2.CloseComponent();
 				}
 			} ) );

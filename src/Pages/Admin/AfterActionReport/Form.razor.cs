@@ -39,8 +39,7 @@ public partial class Form : EditablePageBase<Rhodius.Domain.AfterActionReport>
 	protected override async Task loadItem()
 	{
 		IsLoading = true;
-		var i = await Api.AfterActionReport.Get(Id );
-		model = i;
+		model = await Api.AfterActionReport.Get(Id );
 		IsLoading = false;
 		StateHasChanged();
 	}

@@ -102,11 +102,11 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.AfterActionReport
                         actions.AddAttribute(40, "ChildContent", (RenderFragment)(buttons =>
                         {
                             buttons.OpenComponent<HxButton>(41);
-                            buttons.AddComponentParameter(42, "Icon", (IconBase)BootstrapIcon.EyeFill);
+                            buttons.AddComponentParameter(42, "Icon", BootstrapIcon.EyeFill);
                             buttons.AddComponentParameter(43, "CssClass", "btn-primary btn-sm");
                             // The two false flags are passed through to the route helper
                             // unchanged.
-                            buttons.AddComponentParameter(44, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => PageRoutes.Admin_AfterActionReport_View(NavigationManager, ((Entity)item).Id, false, false))));
+                            buttons.AddComponentParameter(44, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(() => PageRoutes.Admin_AfterActionReport_View(NavigationManager, item.Id, false, false))));
                             buttons.AddComponentParameter(45, "Tooltip", "View");
                             buttons.CloseComponent();
                         }));
@@ -122,7 +122,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.AfterActionReport
                 if (items != null)
                 {
                     content.OpenComponent<Pager>(47);
-                    content.AddComponentParameter(48, "Result", (PagedResponse)items);
+                    content.AddComponentParameter(48, "Result", items);
                     // Assigning CurrentPage fires loadData from the base setter, so this callback
                     // only needs to set the value.
                     content.AddComponentParameter(49, "PageChanged", EventCallback.Factory.Create<int>(this, new Func<int, Task>(i => Task.FromResult(CurrentPage = i))));

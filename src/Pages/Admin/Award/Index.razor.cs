@@ -103,7 +103,7 @@ public class Index : FilteredPageBase<Rhodius.Domain.Award>
                     builder4.AddAttribute(48, "ChildContent", (RenderFragment)(builder5 =>
                     {
                         builder5.OpenComponent<HxButton>(49);
-                        builder5.AddComponentParameter(50, "Icon", (IconBase)BootstrapIcon.EyeFill);
+                        builder5.AddComponentParameter(50, "Icon", BootstrapIcon.EyeFill);
                         builder5.AddComponentParameter(51, "CssClass", "btn-primary btn-sm");
                         builder5.AddComponentParameter(52, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { PageRoutes.Admin_Award_View(NavigationManager, item.Id, false, false); }));
                         builder5.AddComponentParameter(53, "Tooltip", "View");
@@ -111,7 +111,7 @@ public class Index : FilteredPageBase<Rhodius.Domain.Award>
                         builder5.AddMarkupContent(54, "\r\n                                ");
 
                         builder5.OpenComponent<HxButton>(55);
-                        builder5.AddComponentParameter(56, "Icon", (IconBase)BootstrapIcon.Pencil);
+                        builder5.AddComponentParameter(56, "Icon", BootstrapIcon.Pencil);
                         builder5.AddComponentParameter(57, "CssClass", "btn-warning btn-sm");
                         builder5.AddComponentParameter(58, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { PageRoutes.Admin_Award_Edit(NavigationManager, item.Id, false, false); }));
                         builder5.AddComponentParameter(59, "Tooltip", "Edit");
@@ -119,7 +119,7 @@ public class Index : FilteredPageBase<Rhodius.Domain.Award>
                         builder5.AddMarkupContent(60, "\r\n                                ");
 
                         builder5.OpenComponent<HxButton>(61);
-                        builder5.AddComponentParameter(62, "Icon", (IconBase)BootstrapIcon.Trash3);
+                        builder5.AddComponentParameter(62, "Icon", BootstrapIcon.Trash3);
                         builder5.AddComponentParameter(63, "CssClass", "btn-danger btn-sm");
                         // Each row's button captures its own item, so the confirmation names and
                         // deletes that row.
@@ -142,7 +142,7 @@ public class Index : FilteredPageBase<Rhodius.Domain.Award>
             if (items != null)
             {
                 builder2.OpenComponent<Pager>(67);
-                builder2.AddComponentParameter(68, "Result", (PagedResponse)items);
+                builder2.AddComponentParameter(68, "Result", items);
                 // Only records the new page number; no fetch happens here, so showing the chosen
                 // page relies on the base class reacting to CurrentPage.
                 builder2.AddComponentParameter(69, "PageChanged", EventCallback.Factory.Create<int>(this, (int i) => Task.FromResult(CurrentPage = i)));

@@ -42,7 +42,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             builder.AddAttribute(2, "ChildContent", (RenderFragment)(cardContent =>
             {
                 cardContent.OpenComponent<ConditionalEditForm>(3);
-                cardContent.AddComponentParameter(4, "Model", (object)model);
+                cardContent.AddComponentParameter(4, "Model", model);
                 cardContent.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
                 cardContent.AddComponentParameter(6, "UseTabLoader", true);
                 cardContent.AddComponentParameter(7, "IsLoading", IsLoading);
@@ -151,8 +151,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
         protected async override Task loadItem()
         {
             IsLoading = true;
-            var saturnResponse = await Api.Exam.Get(Id);
-            model = saturnResponse;
+            model = await Api.Exam.Get(Id);
             IsLoading = false;
 
             StateHasChanged();
@@ -181,7 +180,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
 
 
 
-			var saturnResponse = await Api.Exam.Save(model);
+			await Api.Exam.Save(model);
             ShowAlert(AlertSuccess, "Item Saved", "Saved", true);
 			PageRoutes.Admin_Exam(NavigationManager);
 		}
@@ -463,7 +462,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                 body.AddComponentParameter(216, "Enabled", (bool?)!Disabled);
                 // The correct option can only be picked from the current choices. Adding or
                 // removing a choice updates this list.
-                body.AddComponentParameter(217, "Data", (IEnumerable<string>)questionToEdit.Choices);
+                body.AddComponentParameter(217, "Data", questionToEdit.Choices);
                 body.AddComponentParameter(218, "data-style", "btn-highlight");
                 body.AddComponentParameter(219, "Value", questionToEdit.CorrectChoice);
                 body.AddComponentParameter(220, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => questionToEdit.CorrectChoice = value)));
@@ -551,7 +550,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             builder.OpenComponent<RowInputSelect<bool, bool>>(sequence);
             builder.AddComponentParameter(sequence + 1, "Label", label);
             builder.AddComponentParameter(sequence + 2, "Enabled", (bool?)!Disabled);
-            builder.AddComponentParameter(sequence + 3, "Data", (IEnumerable<bool>)new[] { true, false });
+            builder.AddComponentParameter(sequence + 3, "Data", new[] { true, false });
             builder.AddComponentParameter(sequence + 4, "data-style", "btn-highlight");
             builder.AddComponentParameter(sequence + 5, "Value", value);
             builder.AddComponentParameter(sequence + 6, "ValueChanged", EventCallback.Factory.Create<bool>(this, setValue));

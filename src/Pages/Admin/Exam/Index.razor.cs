@@ -117,7 +117,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                             buttons.CloseComponent();
 
                             buttons.OpenComponent<HxButton>(57);
-                            buttons.AddComponentParameter(58, "Icon", (IconBase)BootstrapIcon.EyeFill);
+                            buttons.AddComponentParameter(58, "Icon", BootstrapIcon.EyeFill);
                             buttons.AddComponentParameter(59, "CssClass", "btn-primary");
                             buttons.AddComponentParameter(60, "Size", (ButtonSize?)ButtonSize.Small);
                             buttons.AddComponentParameter(61, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => PageRoutes.Admin_Exam_View(NavigationManager, item.Id, false, false)));
@@ -125,7 +125,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                             buttons.CloseComponent();
 
                             buttons.OpenComponent<HxButton>(64);
-                            buttons.AddComponentParameter(65, "Icon", (IconBase)BootstrapIcon.Pencil);
+                            buttons.AddComponentParameter(65, "Icon", BootstrapIcon.Pencil);
                             buttons.AddComponentParameter(66, "CssClass", "btn-warning");
                             buttons.AddComponentParameter(67, "Size", (ButtonSize?)ButtonSize.Small);
                             buttons.AddComponentParameter(68, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => PageRoutes.Admin_Exam_Edit(NavigationManager, item.Id, false, false)));
@@ -133,7 +133,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                             buttons.CloseComponent();
 
                             buttons.OpenComponent<HxButton>(71);
-                            buttons.AddComponentParameter(72, "Icon", (IconBase)BootstrapIcon.Trash3);
+                            buttons.AddComponentParameter(72, "Icon", BootstrapIcon.Trash3);
                             buttons.AddComponentParameter(73, "CssClass", "btn-danger");
                             buttons.AddComponentParameter(74, "Size", (ButtonSize?)ButtonSize.Small);
                             buttons.AddComponentParameter(75, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, async (MouseEventArgs _) => await handleDelete(item)));
@@ -153,7 +153,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
                 if (items != null)
                 {
                     body.OpenComponent<Controls.Pager>(78);
-                    body.AddComponentParameter(79, "Result", (PagedResponse)items);
+                    body.AddComponentParameter(79, "Result", items);
                     // A page change only stores the new page number here. The returned Task wraps
                     // the assigned value.
                     body.AddComponentParameter(80, "PageChanged", EventCallback.Factory.Create<int>(this, (int i) => Task.FromResult(CurrentPage = i)));
@@ -269,10 +269,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Exam
             {
                 // Generating the questions uses the options returned by the dialog for this exam's
                 // Id.
-                var questions = await Api.Exam.GenerateExamQuestions(item.Id, result.Value);
                 // Set the questions and re-render before showing the dialog. Otherwise its body
                 // would render with the previous result or with nothing.
-                generatedQuestions = questions;
+                generatedQuestions = await Api.Exam.GenerateExamQuestions(item.Id, result.Value);
                 StateHasChanged();
                 await generateQuestionsResultsModal.ShowAsync();
             }

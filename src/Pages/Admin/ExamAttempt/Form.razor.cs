@@ -236,8 +236,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.ExamAttempt
             // IsLoading is set before the request so the form shows its loader, and cleared
             // afterwards; if Get throws it stays set.
             IsLoading = true;
-            var e = await Api.ExamAttempt.Get(Id);
-            model = e;
+            model = await Api.ExamAttempt.Get(Id);
             IsLoading = false;
             StateHasChanged();
         }

@@ -141,7 +141,7 @@ public class Index : FilteredPageBase<DiscordUser> {
             // returns.
             if(items is not null) {
                 builder.OpenComponent<Pager>(56);
-                builder.AddComponentParameter(57, "Result", (PagedResponse)items);
+                builder.AddComponentParameter(57, "Result", items);
                 builder.AddComponentParameter(58, "PageChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(
                     this,
                     new Func<int, Task>((i) => Task.FromResult(CurrentPage = i))));

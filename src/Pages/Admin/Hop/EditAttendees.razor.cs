@@ -37,7 +37,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Hop
             builder.AddAttribute(2, "ChildContent", (RenderFragment)(cardBuilder =>
             {
                 cardBuilder.OpenComponent<ConditionalEditForm>(3);
-                cardBuilder.AddComponentParameter(4, "Model", (object)model);
+                cardBuilder.AddComponentParameter(4, "Model", model);
                 cardBuilder.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
                 cardBuilder.AddComponentParameter(6, "UseTabLoader", true);
                 cardBuilder.AddComponentParameter(7, "IsLoading", IsLoading);

@@ -50,8 +50,7 @@ public class SubmitAAR : EditablePageBase<Rhodius.Domain.AfterActionReport>
         // check have data; until it arrives, hop is null and the title relies on the
         // null-conditional access.
         hop = await Api.Hop.Get(Id);
-        var aar = await Api.Hop.GetAARForHop(Id);
-        model = aar;
+        model = await Api.Hop.GetAARForHop(Id);
         IsLoading = false;
     }
 

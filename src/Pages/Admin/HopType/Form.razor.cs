@@ -45,8 +45,7 @@ public class Form : EditablePageBase<Rhodius.Domain.HopType>
     protected override async Task loadItem()
     {
         IsLoading = true;
-        var attendee = await Api.HopType.Get(Id);
-        model = attendee;
+        model = await Api.HopType.Get(Id);
         IsLoading = false;
         // Forces a re-render once the load has finished, so the form shows the loaded type instead
         // of the loading view.

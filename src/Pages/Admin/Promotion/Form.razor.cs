@@ -37,8 +37,7 @@ public partial class Form : EditablePageBase<PromotionPacket>
     {
         // IsLoading stays true if Get throws, so the form keeps showing its loader.
         IsLoading = true;
-        var data = await Api.PromotionPacket.Get(Id);
-        model = data;
+        model = await Api.PromotionPacket.Get(Id);
         IsLoading = false;
         StateHasChanged();
     }

@@ -32,10 +32,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Ranks {
 		
 		protected override async Task loadItem() {
 			IsLoading = true;
-			var result = await Api.Rank.Get(Id);
 			// A null result from the API is stored as is, and the markup binds straight to model
 			// members.
-			model = result!;
+			model = await Api.Rank.Get(Id);
 			IsLoading = false;
 			// Needed because the form's fields and card title depend on model, which was set
 			// after the first render.

@@ -87,7 +87,7 @@ public class Index : FilteredPageBase<Rank>
         if (items != null)
         {
             builder.OpenComponent<Pager>(6);
-            builder.AddComponentParameter(7, "Result", (PagedResponse)items);
+            builder.AddComponentParameter(7, "Result", items);
             // This handler only records the new page number. It does not fetch anything itself.
             builder.AddComponentParameter(8, "PageChanged", EventCallback.Factory.Create<int>(this, new Func<int, Task>(i => Task.FromResult(CurrentPage = i))));
             builder.AddComponentParameter(9, "NumberToShow", 5);

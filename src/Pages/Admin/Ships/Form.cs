@@ -24,19 +24,19 @@ public class Form : EditablePageBase<Ship>
 		__builder.OpenComponent<Card>(0);
 		// The title is recomputed on every render, so it reflects the loaded ship's name once
 		// loadItem has finished.
-		__builder.AddComponentParameter(1, "Title", (string)(getCardTitle()));
+		__builder.AddComponentParameter(1, "Title", getCardTitle());
 		__builder.AddAttribute(2, "ChildContent", (RenderFragment)((__builder2) => {
 			__builder2.OpenComponent<ConditionalEditForm>(3);
 			// model is passed as the form model; it must be non-null when the field bindings
 			// below read its properties.
-			__builder2.AddComponentParameter(4, "Model", (object?)(model));
+			__builder2.AddComponentParameter(4, "Model", model);
 			// Submission only reaches HandleValidSubmit after DataAnnotations validation on the
 			// model passes.
 			__builder2.AddComponentParameter(5, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(HandleValidSubmit)));
-			__builder2.AddComponentParameter(6, "UseTabLoader", (bool)(true));
+			__builder2.AddComponentParameter(6, "UseTabLoader", true);
 			// While IsLoading is true the form shows its loader instead of fields bound to a
 			// half-loaded item.
-			__builder2.AddComponentParameter(7, "IsLoading", (bool)(IsLoading));
+			__builder2.AddComponentParameter(7, "IsLoading", IsLoading);
 			__builder2.AddAttribute(8, "ChildContent", (RenderFragment<EditContext>)((context) => (__builder3) => {
 				// Adds data-annotation validation to the form's EditContext; the summary below
 				// lists the failures it reports.
@@ -51,7 +51,7 @@ public class Form : EditablePageBase<Ship>
 				// Every field is enabled exactly when the page is not Disabled, so view mode
 				// renders the same layout read-only.
 				__builder3.AddComponentParameter(15, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(16, "Value", (string?)(model.Name));
+				__builder3.AddComponentParameter(16, "Value", model.Name);
 				// Two-way binding: the callback writes edits back into model, and the current
 				// value is passed so the callback is typed to it.
 				__builder3.AddComponentParameter(17, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Name = __value, model.Name));
@@ -63,7 +63,7 @@ public class Form : EditablePageBase<Ship>
 				__builder3.OpenComponent<RowInputText>(20);
 				__builder3.AddComponentParameter(21, "Label", "Manufacturer");
 				__builder3.AddComponentParameter(22, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(23, "Value", (string?)(model.Manufacturer));
+				__builder3.AddComponentParameter(23, "Value", model.Manufacturer);
 				__builder3.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Manufacturer = __value, model.Manufacturer));
 				__builder3.AddComponentParameter(25, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Manufacturer") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
@@ -71,7 +71,7 @@ public class Form : EditablePageBase<Ship>
 				__builder3.OpenComponent<RowInputText>(27);
 				__builder3.AddComponentParameter(28, "Label", "Role");
 				__builder3.AddComponentParameter(29, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(30, "Value", (string?)(model.Role));
+				__builder3.AddComponentParameter(30, "Value", model.Role);
 				__builder3.AddComponentParameter(31, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Role = __value, model.Role));
 				__builder3.AddComponentParameter(32, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Role") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
@@ -81,7 +81,7 @@ public class Form : EditablePageBase<Ship>
 				__builder3.OpenComponent<RowInputNumber<decimal>>(34);
 				__builder3.AddComponentParameter(35, "Label", "SCU");
 				__builder3.AddComponentParameter(36, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(37, "Value", (decimal)(model.SCU));
+				__builder3.AddComponentParameter(37, "Value", model.SCU);
 				__builder3.AddComponentParameter(38, "ValueChanged", EventCallback.Factory.CreateInferred(this, (decimal __value) => model.SCU = __value, model.SCU));
 				__builder3.AddComponentParameter(39, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<decimal>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("SCU") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
@@ -89,7 +89,7 @@ public class Form : EditablePageBase<Ship>
 				__builder3.OpenComponent<RowInputText>(41);
 				__builder3.AddComponentParameter(42, "Label", "Crew");
 				__builder3.AddComponentParameter(43, "Enabled", (bool?)(!Disabled));
-				__builder3.AddComponentParameter(44, "Value", (string?)(model.Crew));
+				__builder3.AddComponentParameter(44, "Value", model.Crew);
 				__builder3.AddComponentParameter(45, "ValueChanged", EventCallback.Factory.CreateInferred(this, (string __value) => model.Crew = __value, model.Crew));
 				__builder3.AddComponentParameter(46, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<string>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Crew") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
@@ -99,9 +99,9 @@ public class Form : EditablePageBase<Ship>
 				__builder3.AddComponentParameter(50, "Enabled", (bool?)(!Disabled));
 				// Mining offers exactly the two values true and false; the select shows whichever
 				// matches model.Mining.
-				__builder3.AddComponentParameter(51, "Data", (global::System.Collections.Generic.IEnumerable<bool>?)(new[]{true, false}));
+				__builder3.AddComponentParameter(51, "Data", new[]{true, false});
 				__builder3.AddComponentParameter(52, "data-style", "btn-highlight");
-				__builder3.AddComponentParameter(53, "Value", (bool)(model.Mining));
+				__builder3.AddComponentParameter(53, "Value", model.Mining);
 				__builder3.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => model.Mining = __value, model.Mining));
 				__builder3.AddComponentParameter(55, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Mining") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
@@ -110,9 +110,9 @@ public class Form : EditablePageBase<Ship>
 				__builder3.AddComponentParameter(58, "Label", "Stealth");
 				__builder3.AddComponentParameter(59, "Enabled", (bool?)(!Disabled));
 				// Stealth uses the same fixed two-value list as Mining.
-				__builder3.AddComponentParameter(60, "Data", (global::System.Collections.Generic.IEnumerable<bool>?)(new[]{true, false}));
+				__builder3.AddComponentParameter(60, "Data", new[]{true, false});
 				__builder3.AddComponentParameter(61, "data-style", "btn-highlight");
-				__builder3.AddComponentParameter(62, "Value", (bool)(model.Stealth));
+				__builder3.AddComponentParameter(62, "Value", model.Stealth);
 				__builder3.AddComponentParameter(63, "ValueChanged", EventCallback.Factory.CreateInferred(this, (bool __value) => model.Stealth = __value, model.Stealth));
 				__builder3.AddComponentParameter(64, "ValueExpression", global::System.Linq.Expressions.Expression.Lambda<global::System.Func<bool>>(global::System.Linq.Expressions.Expression.Property(global::System.Linq.Expressions.Expression.Field(global::System.Linq.Expressions.Expression.Constant(this, typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>)), typeof(global::FENRADEX.MainWebsite.Web.Client.Services.EditablePageBase<global::FENRADEX.Rhodius.Domain.Ship>).GetField("model", (global::System.Reflection.BindingFlags.Static | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance) | global::System.Reflection.BindingFlags.FlattenHierarchy)), typeof(global::FENRADEX.Rhodius.Domain.Ship).GetProperty("Stealth") ?? throw new global::System.InvalidOperationException("Cannot parse an expression with a null property.")), global::System.Array.Empty<global::System.Linq.Expressions.ParameterExpression>()));
 				__builder3.CloseComponent();
