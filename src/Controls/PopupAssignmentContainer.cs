@@ -150,36 +150,36 @@ public class PopupAssignmentContainer<TItem> : InputBase<List<Ref<TItem>>>
 
 	protected override bool TryParseValueFromString(string value, out List<Ref<TItem>> result, out string validationErrorMessage)
 	{
-		var returnbool = false;
+		var success = false;
 		result = new();
 		// Empty or whitespace input parses as an empty list, not null; this is how Clear ends up
 		// with an empty selection.
 		if(string.IsNullOrWhiteSpace(value))
 		{
 			result = new List<Ref<TItem>>();
-			returnbool = true;
+			success = true;
 		}
 		else if(value.Contains(','))
 		{
-			// Each part is parsed on its own and only valid ones are added, but returnbool keeps
+			// Each part is parsed on its own and only valid ones are added, but success keeps
 			// just the last part's result, so "valid,bad" fails and "bad,valid" succeeds with one
 			// item.
 			foreach(var s in value.Split(','))
 			{
-				returnbool = parseSingleValue(s, out Ref<TItem> r);
-				if(returnbool)
+				success = parseSingleValue(s, out Ref<TItem> r);
+				if(success)
 					result.Add(r);
 			}
 		}
 		else
 		{
-			returnbool = parseSingleValue(value, out Ref<TItem> r);
-			if(returnbool)
+			success = parseSingleValue(value, out Ref<TItem> r);
+			if(success)
 				result.Add(r);
 		}
 
-		validationErrorMessage = !returnbool ? "Invalid value" : string.Empty;
-		return returnbool;
+		validationErrorMessage = !success ? "Invalid value" : string.Empty;
+		return success;
     }	
 	
 	private static bool parseSingleValue(string value, out Ref<TItem> result)

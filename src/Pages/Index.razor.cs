@@ -135,12 +135,12 @@ namespace FENRADEX.MainWebsite.Web.Client.Pages
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            var stater = await AuthStateProvider.GetAuthenticationStateAsync();
+            var authState = await AuthStateProvider.GetAuthenticationStateAsync();
             // Only signed-in users with a "discord.id" claim who are not yet in the "Herald" role
             // get their application status fetched. Heralds never see the candidate block, and
             // anonymous users have no such claim, so in both cases no API call is made and status
             // stays null.
-            if (stater.User.Claims.Any(e => e.Type == "discord.id") && !stater.User.IsInRole("Herald"))
+            if (authState.User.Claims.Any(e => e.Type == "discord.id") && !authState.User.IsInRole("Herald"))
             {
                 // The status is assigned after the await. The candidate section therefore first
                 // renders with a null status, showing the apply link, and switches to the status

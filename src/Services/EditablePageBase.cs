@@ -24,9 +24,9 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
     {
         // This uses the second-to-last URL segment, for example ".../View/42" gives "view/"; a URL
         // with fewer than two segments would throw.
-        var relativePath = NavigationManager.ToAbsoluteUri(NavigationManager.Uri).Segments;
+        var segments = NavigationManager.ToAbsoluteUri(NavigationManager.Uri).Segments;
         // last part being without id
-        if (relativePath[relativePath.Length - 2].ToLower() == "view/")
+        if (segments[segments.Length - 2].ToLower() == "view/")
         {
             State = ViewState.View;
             await loadItem();
@@ -60,7 +60,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
 
     protected T model = new();
     protected ICollection<Difference> differences { get; set; }
-    private EventHandler<FieldChangedEventArgs>? trackedChanges;
+    private EventHandler<FieldChangedEventArgs>? fieldChangedHandler;
 
     /// <summary>
     /// Call this after the form has rendered, otherwise editForm is null and no changes are
@@ -71,14 +71,14 @@ namespace FENRADEX.MainWebsite.Web.Client.Services
         itemPrevious = JsonSerializer.Serialize(item);
         if (editForm != null && editForm.EditContext != null)
         {
-            editForm.EditContext.OnFieldChanged -= trackedChanges;
-            trackedChanges = (sender, args) =>
+            editForm.EditContext.OnFieldChanged -= fieldChangedHandler;
+            fieldChangedHandler = (sender, args) =>
             {
                 T? previous = JsonSerializer.Deserialize<T>(itemPrevious);
-                differences = DiffEngine.Diff(item, previous); ;
+                differences = DiffEngine.Diff(item, previous);
                 _ = UpdateUIAsync();
             };
-            editForm.EditContext.OnFieldChanged += trackedChanges;
+            editForm.EditContext.OnFieldChanged += fieldChangedHandler;
         }
     }
 }

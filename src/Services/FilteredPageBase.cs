@@ -105,13 +105,13 @@ public abstract  class FilteredPageBase : PageBase
     /// </summary>
     protected async Task setState()
     {
-        FilteredPageSettings obj = new FilteredPageSettings()
+        FilteredPageSettings settings = new FilteredPageSettings()
         {
             CurrentPage = currentPage,
             PageSize = pageSize,
             Text = filterText
         };
-        await LocalStorage.SetItemAsync(this.GetType().FullName, obj);
+        await LocalStorage.SetItemAsync(this.GetType().FullName, settings);
     }
 }
 }

@@ -79,14 +79,14 @@ namespace FENRADEX.MainWebsite.Web.Client.Services.Authentication
             httpClient.DefaultRequestHeaders.Authorization =
             new AuthenticationHeaderValue("bearer", token);
 
-            var hand = new JwtSecurityTokenHandler();
-            SecurityToken _out;
+            var handler = new JwtSecurityTokenHandler();
+            SecurityToken validatedToken;
 
             try
             {
 
                 var state = new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity(
-                    hand.ValidateToken(token, new TokenValidationParameters()
+                    handler.ValidateToken(token, new TokenValidationParameters()
                     {
                         ValidateLifetime = true,
 
@@ -102,7 +102,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Services.Authentication
                         {
                             return new JwtSecurityToken(s);
                         }
-                    }, out _out).Claims, "jwt")));
+                    }, out validatedToken).Claims, "jwt")));
 
                 return state;
             }
