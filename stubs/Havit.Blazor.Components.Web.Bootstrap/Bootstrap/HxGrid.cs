@@ -6,7 +6,7 @@ namespace Havit.Blazor.Components.Web.Bootstrap;
 
 /// <summary>
 /// A Bootstrap table whose rows come from <see cref="DataProvider"/> and whose columns are the
-/// <see cref="HxGridColumn{TItem}"/> components in <see cref="Columns"/> or <see cref="ChildContent"/>.
+/// <see cref="HxGridColumn{TItem}"/> components in <see cref="Columns"/>.
 /// The data provider is called on first render and on every <see cref="RefreshDataAsync"/>.
 /// </summary>
 [CascadingTypeParameter(nameof(TItem))]
@@ -19,8 +19,6 @@ public class HxGrid<TItem> : ComponentBase
 
     [Parameter] public GridDataProviderDelegate<TItem>? DataProvider { get; set; }
     [Parameter] public RenderFragment? Columns { get; set; }
-    /// <summary>Columns placed directly in the grid; same as <see cref="Columns"/>.</summary>
-    [Parameter] public RenderFragment? ChildContent { get; set; }
     [Parameter] public bool? Hover { get; set; }
     [Parameter] public bool? Striped { get; set; }
     /// <summary>Items per page; null shows all items the data provider gives.</summary>
@@ -79,11 +77,7 @@ public class HxGrid<TItem> : ComponentBase
         builder.OpenComponent<CascadingValue<HxGrid<TItem>>>(0);
         builder.AddComponentParameter(1, "Value", this);
         builder.AddComponentParameter(2, "IsFixed", true);
-        builder.AddComponentParameter(3, "ChildContent", (RenderFragment)(content =>
-        {
-            content.AddContent(4, Columns);
-            content.AddContent(5, ChildContent);
-        }));
+        builder.AddComponentParameter(3, "ChildContent", Columns);
         builder.CloseComponent();
 
         builder.OpenComponent<RenderAfter>(6);

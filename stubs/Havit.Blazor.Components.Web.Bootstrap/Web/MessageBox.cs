@@ -10,9 +10,7 @@ public enum MessageBoxButtons
     Cancel = 2,
     OkCancel = Ok | Cancel,
     Abort = 4,
-    Retry = 8,
-    /// <summary>An accept (OK) and a cancel button.</summary>
-    AcceptCancel = Ok | Cancel
+    Retry = 8
 }
 
 public struct MessageBoxRequest

@@ -84,7 +84,7 @@ public partial class Form : EditablePageBase<Rhodius.Domain.Course>
     async Task handleDelete(Rhodius.Domain.Course course, CourseSegment segment)
     {
         if (await MessageBox.ConfirmAsync("Delete?", "Are you sure you want to remove segment " + segment.Title + "?",
-                false, Havit.Blazor.Components.Web.MessageBoxButtons.AcceptCancel, Havit.Blazor.Components.Web.MessageBoxButtons.Ok))
+                false, Havit.Blazor.Components.Web.MessageBoxButtons.OkCancel, Havit.Blazor.Components.Web.MessageBoxButtons.Ok))
         {
             // Removal only touches the in-memory list; cancelling the confirmation leaves it
             // unchanged.
