@@ -10,12 +10,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;
 using GoLive.Saturn.Data.Entities;
 using FENRADEX.Rhodius.Domain;
-using FENRADEX.MainWebsite.Web.Client.Controls;
-using FENRADEX.MainWebsite.Web.Shared.DTO;
-using FENRADEX.Rhodius.Domain;
-using GoLive.Saturn.Data.Entities;
-using Havit.Blazor.Components.Web;
-using Havit.Blazor.Components.Web.Bootstrap;
 using FENRADEX.Rhodius.Domain.Discord;
 
 namespace FENRADEX.MainWebsite.Web.Client.Pages.Admin.Herald;
