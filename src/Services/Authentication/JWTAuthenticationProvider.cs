@@ -80,7 +80,6 @@ namespace FENRADEX.MainWebsite.Web.Client.Services.Authentication
             new AuthenticationHeaderValue("bearer", token);
 
             var handler = new JwtSecurityTokenHandler();
-            SecurityToken validatedToken;
 
             try
             {
@@ -102,7 +101,7 @@ namespace FENRADEX.MainWebsite.Web.Client.Services.Authentication
                         {
                             return new JwtSecurityToken(s);
                         }
-                    }, out validatedToken).Claims, "jwt")));
+                    }, out _).Claims, "jwt")));
 
                 return state;
             }
